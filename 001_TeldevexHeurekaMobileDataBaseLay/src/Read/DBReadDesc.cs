@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
+using System.Data.SqlServerCe;
+
+namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory.Read
+{
+    /// <summary>
+    /// Class for getting data from Desc databases.
+    /// </summary>
+    public class DBReadDesc : DBase
+    {
+        public DBReadDesc(Project project)
+            : base(project)
+        {
+        }
+
+        public List<ColumnDesc> GetReferenceUnitDesc()
+        {
+            string sqlCommandTxt = "SELECT ColumnName, ColumnOrder, " +
+                "DataType, DataLength, NumberOfDecimals, ValidValues, " +
+                "ValidValuesDesc, Mandatory, Visible " +
+                "FROM ColumnDescription " +
+                "WHERE TableName = 'RefrenceUnit'";
+
+
+            SqlCeCommand sqlCommand = new SqlCeCommand(sqlCommandTxt, Connection());
+            SqlCeDataReader resultSetFromDatabase = null;
+
+            ColumnDesc objColumnDesc;
+            List<ColumnDesc> lstColumnDesc = new List<ColumnDesc>();
+
+            resultSetFromDatabase = sqlCommand.ExecuteReader();
+            while (resultSetFromDatabase.Read())
+            {
+                objColumnDesc = new ColumnDesc();
+                objColumnDesc.ColumnName = resultSetFromDatabase.GetString(0);
+                objColumnDesc.ColumnOrder = resultSetFromDatabase.GetInt32(1);
+                objColumnDesc.DataType = ConvertSqlType(resultSetFromDatabase.GetString(2));
+                objColumnDesc.DataLength = resultSetFromDatabase.GetInt32(3);
+                objColumnDesc.NumberOfDecimals = resultSetFromDatabase.GetInt32(4);
+                objColumnDesc.ValidValues = resultSetFromDatabase.GetString(5);
+                objColumnDesc.ValidValuesDesc = resultSetFromDatabase.GetString(6);
+                objColumnDesc.Mandatory = resultSetFromDatabase.GetBoolean(7);
+                objColumnDesc.Visible = resultSetFromDatabase.GetBoolean(8);
+
+                lstColumnDesc.Add(objColumnDesc);
+            }
+            resultSetFromDatabase.Close();
+            sqlCommand.Dispose();
+
+            return lstColumnDesc;
+        }
+
+        /// <summary>
+        /// Tolkar databasens/SqlCe:s datatyp och konverterar den till klassens
+        /// datatyp(som är densamma som ett c#-objekts).
+        /// </summary>
+        /// <param name="value">Datatypen som det lästs in.</param>
+        /// <returns>Den konverterade datatypen</returns>
+        private SqlCeDataType ConvertSqlType(string value)
+        {
+            SqlCeDataType returnSqlCeDataType = SqlCeDataType.Int;
+
+            switch (value)
+            {
+                case "bit":
+                    returnSqlCeDataType = SqlCeDataType.Bit;
+                    break;
+                case "datetime":
+                    returnSqlCeDataType = SqlCeDataType.DateTime;
+                    break;
+                case "float":
+                    returnSqlCeDataType = SqlCeDataType.Float;
+                    break;
+                case "int":
+                    returnSqlCeDataType = SqlCeDataType.Int;
+                    break;
+                case "nvarchar":
+                    returnSqlCeDataType = SqlCeDataType.NVarChar;
+                    break;
+                case "real":
+                    returnSqlCeDataType = SqlCeDataType.Real;
+                    break;
+                case "smallint":
+                    returnSqlCeDataType = SqlCeDataType.SmallInt;
+                    break;
+                case "uniqueidentifier":
+                    returnSqlCeDataType = SqlCeDataType.UniqueIdentifier;
+                    break;
+            }
+
+            return returnSqlCeDataType;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Power
+{
+    public delegate void PowerChangeDelegate(PowerMode newMode);
+
+    /// <summary>
+    /// GPS acts on only one of these modes, PowerSuspend.
+    /// </summary>
+    public enum PowerMode
+    {
+        Unknown = 0,
+        PowerOn = 1,
+        PowerOff = 2,
+        PowerCritical = 3,
+        PowerBoot = 4,
+        PowerIdle = 5,
+        PowerSuspend = 6,
+        PowerReset = 7
+    }
+}
