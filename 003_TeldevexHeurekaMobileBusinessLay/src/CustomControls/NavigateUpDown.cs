@@ -9,8 +9,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
     public class NavigateUpDown : System.Windows.Forms.UserControl
     {
         private System.ComponentModel.IContainer components;
-        private Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.PictureButton pictureButtonUp;
-        private Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.PictureButton pictureButtonDown;
+        private PictureButton pictureButtonUp;
+        private PictureButton pictureButtonDown;
     
         public NavigateUpDown()
         {
@@ -43,8 +43,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
         private void InitializeComponent()
         {
           System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NavigateUpDown));
-          this.pictureButtonDown = new Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.PictureButton();
-          this.pictureButtonUp = new Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.PictureButton();
+          this.pictureButtonDown = new PictureButton();
+          this.pictureButtonUp = new PictureButton();
           this.SuspendLayout();
           // pictureButtonDown
           this.pictureButtonDown.ImageButtonDisabled = ((System.Drawing.Image)(resources.GetObject("pictureButtonDown.ImageButtonDisabled")));
