@@ -110,6 +110,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
     {
       // This call is required by the Windows Form Designer.
       InitializeComponent();
+      // Not selectable, so the form's KeyDown gets the arrow keys (Mono uses them to move focus).
+      SetStyle(ControlStyles.Selectable, false); TabStop = false;
     }
 
     /// <summary>
@@ -124,6 +126,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
       container.Add(this);
 
       InitializeComponent();
+      SetStyle(ControlStyles.Selectable, false); TabStop = false;
     }
 
     /// <summary>

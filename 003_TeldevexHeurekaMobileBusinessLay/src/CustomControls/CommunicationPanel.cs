@@ -134,6 +134,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
         public CommunicationPanel(Project project)
         {
             InitializeComponent();
+            // Not selectable, so the form's KeyDown gets the arrow keys (Mono uses them to move focus).
+            SetStyle(ControlStyles.Selectable, false); TabStop = false;
             _project = project;
             InitControls();
         }

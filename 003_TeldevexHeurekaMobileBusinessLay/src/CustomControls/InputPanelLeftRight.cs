@@ -140,6 +140,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
         public InputPanelLeftRight(Project project, Form parentForm)
         {
             InitializeComponent();
+            // Not selectable, so the form's KeyDown gets the arrow keys (Mono uses them to move focus).
+            SetStyle(ControlStyles.Selectable, false); TabStop = false;
             _project=project;
             _parentForm = parentForm;
         }

@@ -35,6 +35,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
         public InputpanelLeftRight(Project project, Form parentForm)
         {
             InitializeComponent();
+            // Not selectable, so the form's KeyDown gets the arrow keys (Mono uses them to move focus).
+            SetStyle(ControlStyles.Selectable, false); TabStop = false;
             _project = project;
             _parentForm = parentForm;
 
