@@ -460,6 +460,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
     private void openSettings()
     {
       FormSettings settings = new Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory.FormSettings();
+      settings.ShowDialog();
+      settings.Dispose();
     }
 
     /// <summary>

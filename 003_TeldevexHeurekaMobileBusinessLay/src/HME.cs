@@ -296,7 +296,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
         }
         public void CalculateData()
         {
-            DMEpos dmePos = new DMEpos(_DistA / 100d, _DistB / 100d, _DistC / 100d, _TreeDiameter);
+            HMEpos dmePos = new HMEpos(_DistA / 100d, _DistB / 100d, _DistC / 100d, _TreeDiameter);
             // Convert.ToInt16 rounds half to even and throws OverflowException for NaN or values
             // outside the Int16 range.
             _Angle = Convert.ToInt16(dmePos.Angle);

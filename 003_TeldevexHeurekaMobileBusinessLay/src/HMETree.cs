@@ -218,7 +218,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
             _Dist = pos.DistDMEadjust;
         }
 
-        public int TimerInterval
+        public int TimerIntervall
         {
             get
             {

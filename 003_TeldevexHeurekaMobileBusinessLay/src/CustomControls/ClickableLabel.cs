@@ -248,7 +248,9 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
 
 
         // DrawString below uses Font, so any Font set by callers is replaced on the next paint.
-        this.Font = (Font) newFont.Clone();
+        // Only a different font is set: on Mono every Font set repaints, which would never end.
+        if (!this.Font.Equals(newFont))
+          this.Font = (Font) newFont.Clone();
 
 
         switch(hrzAlign)

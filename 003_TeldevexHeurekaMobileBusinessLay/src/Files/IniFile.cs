@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Reflection;
-using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Exceptions;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Utils;
 
 namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
