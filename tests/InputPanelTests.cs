@@ -5,7 +5,7 @@ using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 using Xunit;
 
-namespace Tests
+namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
     /// The input panels as the forms drive them: keys forwarded from KeyDown, events that write
