@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Plays the four instruments: each test starts a socat pty pair, opens one end through the
+    /// device class of a real Project, writes records to the other end (the peer) and checks what
+    /// the device class hands the screen through its callback.
+    /// </summary>
+    public class InstrumentTests : IDisposable
+    {
+        private string _dir;
+        private string _port;
+        private Process _socat;
+        private FileStream _peer;
+        private Project _project = new Project();
+        private AutoResetEvent _called = new AutoResetEvent(false);
+
+        public InstrumentTests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "instruments-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_dir);
+            _port = Path.Combine(_dir, "COM8");
+            ProcessStartInfo info = new ProcessStartInfo("socat",
+                "pty,raw,echo=0,link=" + _port + " pty,raw,echo=0,link=" + _port + "-peer");
+            info.UseShellExecute = false;
+            _socat = Process.Start(info);
+            for (int i = 0; i < 50 && !(File.Exists(_port) && File.Exists(_port + "-peer")); i++)
+            {
+                Thread.Sleep(100);
+            }
+            _peer = new FileStream(_port + "-peer", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+        }
+
+        public void Dispose()
+        {
+            _project.CaliperUnit.CloseComPort();
+            _project.DMEUnit.CloseComPort();
+            _project.HMEUnit.CloseComPort();
+            _project.GpsUnit.CloseComPort();
+            _peer.Close();
+            _socat.Kill();
+            _socat.WaitForExit();
+            Directory.Delete(_dir, true);
+        }
+
+        private void Play(string record)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(record);
+            _peer.Write(bytes, 0, bytes.Length);
+            _peer.Flush();
+        }
+
+        [Fact]
+        public void CaliperRecordGivesSpeciesAndDiameter()
+        {
+            CaliperTree tree = null;
+            _project.CaliperUnit.UpdateCaliperTreeCallback = delegate(CaliperTree t) { tree = t; _called.Set(); };
+            Assert.Equal("", _project.CaliperUnit.OpenComPort(_port));
+
+            Play("2153\r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal(21, tree.SpeciesCode);
+            Assert.Equal(153, tree.Diameter);
+
+            // A bad record gives no tree. It stays in the caliper's buffer and blocks later
+            // records; opening the port again starts a fresh buffer.
+            Play("A153\r\n");
+            Assert.False(_called.WaitOne(500));
+            Assert.Equal("", _project.CaliperUnit.OpenComPort(_port));
+            Play("7045\r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal(97, tree.SpeciesCode);
+            Assert.Equal(45, tree.Diameter);
+        }
+
+        [Fact]
+        public void DmeBlockGivesDistancesAngleAndPosition()
+        {
+            DMETree dme = null;
+            _project.DMEUnit.UpdateDmeTreeCallback = delegate(DMETree d) { dme = d; _called.Set(); };
+            _project.SelectedTreeDiameter = 0;
+            Assert.Equal("", _project.DMEUnit.OpenComPort(_port));
+
+            // A block with a zero distance is dropped.
+            Play("1 0000        \r\n2 0500        \r\n3 0413        \r\n");
+            Assert.False(_called.WaitOne(500));
+
+            Play("1 0608        \r\n2 0500        \r\n3 0413        \r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal(608, dme.DistA);
+            Assert.Equal(500, dme.DistB);
+            Assert.Equal(413, dme.DistC);
+            Assert.Equal(36, dme.Angle);
+            Assert.Equal(3.010, dme.XPos, 3);
+            Assert.Equal(4.070, dme.YPos, 3);
+            Assert.Equal(5.062, dme.Dist, 3);
+        }
+
+        [Fact]
+        public void HmeAnswerToPollGivesHeightOrErrorCode()
+        {
+            HMETree hme = null;
+            _project.HMEUnit.UpdateHmeTreeCallback = delegate(HMETree h) { hme = h; _called.Set(); };
+            Assert.Equal("", _project.HMEUnit.OpenComPort(_port));
+            FileStream fromProgram = new FileStream(_port + "-peer", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            byte[] poll = new byte[3];
+            IAsyncResult read = fromProgram.BeginRead(poll, 0, 3, null, null);
+
+            _project.HMEUnit.StartSendingData();
+
+            Assert.True(read.AsyncWaitHandle.WaitOne(5000));
+            Assert.Equal("g\r\n", Encoding.ASCII.GetString(poll, 0, fromProgram.EndRead(read)));
+            fromProgram.Close();
+
+            Play("31..00+00012345 51....+0000+000 \r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal(12345d, hme.Height);
+
+            Play("@E203\r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal("@E203", hme.ErrorCode);
+            Assert.Equal(0d, hme.Height);
+        }
+
+        [Fact]
+        public void GgaGivesSwerefAndRt90()
+        {
+            List<GPSPos> positions = null;
+            _project.GpsUnit.UpdateGpsPosCallback = delegate(List<GPSPos> l) { positions = l; _called.Set(); };
+            Assert.Equal("", _project.GpsUnit.OpenComPort(_port));
+
+            // Fix quality 0: no position.
+            Play("$GPGGA,120002.00,5920.1234,N,01803.5678,E,0,00,99.9,,M,,M,,*69\r\n");
+            Assert.False(_called.WaitOne(500));
+
+            // A sentence split over two reads gives one position after the second.
+            Play("$GPGGA,120003.00,5920.12");
+            Assert.False(_called.WaitOne(300));
+            Play("34,N,01803.5678,E,1,08,0.9,12.3,M,24.0,M,,*57\r\n");
+            Assert.True(_called.WaitOne(5000));
+            Assert.Equal(1, positions.Count);
+            Assert.Equal(6581396.79, positions[0].SWEREF99_Latitude, 2);
+            Assert.Equal(674021.17, positions[0].SWEREF99_Longitude, 2);
+            Assert.Equal(6581569.20, positions[0].RT90_Latitude, 2);
+            Assert.Equal(1628289.67, positions[0].RT90_Longitude, 2);
+        }
+    }
+}
