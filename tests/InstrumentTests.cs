@@ -7,7 +7,7 @@ using System.Threading;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Xunit;
 
-namespace Tests
+namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
     /// Plays the four instruments: each test starts a socat pty pair, opens one end through the
@@ -20,11 +20,13 @@ namespace Tests
         private string _port;
         private Process _socat;
         private FileStream _peer;
-        private Project _project = new Project();
+        private Project _project;
         private AutoResetEvent _called = new AutoResetEvent(false);
 
         public InstrumentTests()
         {
+            TestEnvironment.Settings();
+            _project = new Project();
             _dir = Path.Combine(Path.GetTempPath(), "instruments-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
             _port = Path.Combine(_dir, "COM8");
@@ -41,10 +43,7 @@ namespace Tests
 
         public void Dispose()
         {
-            _project.CaliperUnit.CloseComPort();
-            _project.DMEUnit.CloseComPort();
-            _project.HMEUnit.CloseComPort();
-            _project.GpsUnit.CloseComPort();
+            _project.Dispose();
             _peer.Close();
             _socat.Kill();
             _socat.WaitForExit();
@@ -146,7 +145,7 @@ namespace Tests
             Assert.False(_called.WaitOne(300));
             Play("34,N,01803.5678,E,1,08,0.9,12.3,M,24.0,M,,*57\r\n");
             Assert.True(_called.WaitOne(5000));
-            Assert.Equal(1, positions.Count);
+            Assert.Single(positions);
             Assert.Equal(6581396.79, positions[0].SWEREF99_Latitude, 2);
             Assert.Equal(674021.17, positions[0].SWEREF99_Longitude, 2);
             Assert.Equal(6581569.20, positions[0].RT90_Latitude, 2);

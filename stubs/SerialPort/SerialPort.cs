@@ -89,6 +89,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
         {
             byte[] bytes = Encoding.ASCII.GetBytes(text);
             _out.Write(bytes, 0, bytes.Length);
+            _out.Flush();
         }
 
         [StructLayout(LayoutKind.Sequential)]
