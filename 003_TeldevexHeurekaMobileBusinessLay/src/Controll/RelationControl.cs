@@ -14,8 +14,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
     public class RelationControl
     {
         /// <summary>
-        /// The plant form's own refusal text, shown when plants are to be registered on a plot that
-        /// is wholly impediment.
+        /// The plant header form's refusal on a plot that is wholly impediment; it serves the trees
+        /// as well.
         /// </summary>
         private const string NoRegistrationsImpProc100 = "No registrations if Impperc=100";
 
