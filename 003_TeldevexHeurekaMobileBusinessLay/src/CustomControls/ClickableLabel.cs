@@ -110,6 +110,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
     {
       // This call is required by the Windows Form Designer.
       InitializeComponent();
+      // Not selectable, so the form's KeyDown gets the arrow keys (Mono uses them to move focus).
+      SetStyle(ControlStyles.Selectable, false); TabStop = false;
     }
 
     /// <summary>
@@ -124,6 +126,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
       container.Add(this);
 
       InitializeComponent();
+      SetStyle(ControlStyles.Selectable, false); TabStop = false;
     }
 
     /// <summary>
@@ -245,7 +248,9 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
 
 
         // DrawString below uses Font, so any Font set by callers is replaced on the next paint.
-        this.Font = (Font) newFont.Clone();
+        // Only a different font is set: on Mono every Font set repaints, which would never end.
+        if (!this.Font.Equals(newFont))
+          this.Font = (Font) newFont.Clone();
 
 
         switch(hrzAlign)
