@@ -17,7 +17,7 @@ namespace Tests
             _project.PlotRadiusTree = 10;
             _project.PlotRadiusPlant = 10;
             _project.TreatmentUnitDesc = Desc(Col("Checked"));
-            _project.ReferenceUnitDesc = Desc(Col("PlotNr"), Col("Checked"));
+            _project.ReferenceUnitDesc = Desc(Col("PlotNr"), Col("Checked", "0|1"));
             _project.ReferenceUnitTreeDesc = Desc(Col("ImpedimentPercentage", "0-100"));
             _project.ReferenceUnitPlantDesc = Desc(Col("ImpedimentPercentage", "0-100"));
             _project.TreeDeadDesc = Desc(Col("TreeId", null, true), Col("SpeciesCode", "11|21"), Col("Diameter", "0-999"));
@@ -97,16 +97,15 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("1", "1", "")]
-        [InlineData("", "0", "")]
-        [InlineData("1", "0", "Warning::Plot 4 not checked;")]
-        public void AUnitMarkedDoneShouldHoldOnlyDonePlots(string unitChecked, string plotChecked, string expected)
+        [InlineData("1", "")]
+        [InlineData("2", "Error:Checked:Value out of range;")]
+        public void LeavingAUnitChecksItsPlotsToo(string plotChecked, string expected)
         {
             TreatmentUnit tu = new TreatmentUnit(_project);
-            tu.SetValue(0, unitChecked);
             List<List<CheckColumn>> plots = new List<List<CheckColumn>>();
             plots.Add(Row(_project.ReferenceUnitDesc, "4", plotChecked));
             Assert.Equal(expected, kinds(_control.CheckTreatmentUnitLeft(plots, tu)));
+            Assert.Equal(expected, kinds(_control.CheckTreatmentUnitComplete(plots, tu)));
         }
 
         [Fact]

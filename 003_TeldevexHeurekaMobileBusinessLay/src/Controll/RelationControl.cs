@@ -37,40 +37,22 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
         }
 
         /// <summary>
-        /// On leaving the unit: its columns, and whether a unit marked as done holds plots that are
-        /// not.
+        /// On leaving the unit: its columns and those of its plots.
         /// </summary>
         public List<CheckColumn> CheckTreatmentUnitLeft(List<List<CheckColumn>> referenceUnits, TreatmentUnit tu)
         {
             MessageHandler mh = new MessageHandler();
-            checkTreatmentUnitLeft(mh, referenceUnits, tu);
-            return mh.AllMessages;
-        }
-
-        /// <summary>
-        /// As on leaving, plus the columns of every plot of the unit.
-        /// </summary>
-        public List<CheckColumn> CheckTreatmentUnitComplete(List<List<CheckColumn>> referenceUnits, TreatmentUnit tu)
-        {
-            MessageHandler mh = new MessageHandler();
-            checkTreatmentUnitLeft(mh, referenceUnits, tu);
+            checkColumns(mh, tu.Items);
             checkRows(mh, referenceUnits);
             return mh.AllMessages;
         }
 
-        private void checkTreatmentUnitLeft(MessageHandler mh, List<List<CheckColumn>> referenceUnits, TreatmentUnit tu)
+        /// <summary>
+        /// The unit's Control button shows what leaving the unit would.
+        /// </summary>
+        public List<CheckColumn> CheckTreatmentUnitComplete(List<List<CheckColumn>> referenceUnits, TreatmentUnit tu)
         {
-            checkColumns(mh, tu.Items);
-            // A Checked value of exactly "1" marks a unit or a plot as done (the lists paint it
-            // green), so a done unit should hold only done plots.
-            if (tu.GetValueByName("Checked") == "1")
-            {
-                foreach (List<CheckColumn> ru in referenceUnits)
-                {
-                    if (valueOf(ru, "Checked") != "1")
-                        mh.AddWarning("Plot " + valueOf(ru, "PlotNr") + " not checked");
-                }
-            }
+            return CheckTreatmentUnitLeft(referenceUnits, tu);
         }
 
         #endregion
