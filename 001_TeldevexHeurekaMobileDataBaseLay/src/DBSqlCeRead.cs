@@ -77,28 +77,28 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
                 switch (dataReader.GetString(dataTypeIndex))
                 {
                     case "bit":
-                        colDesc.DataType = SqlCeDataType.BIT;
+                        colDesc.DataType = SqlCeDataType.bitCE;
                         break;
                     case "datetime":
-                        colDesc.DataType = SqlCeDataType.DATETIME;
+                        colDesc.DataType = SqlCeDataType.datetimeCE;
                         break;
                     case "float":
-                        colDesc.DataType = SqlCeDataType.FLOAT;
+                        colDesc.DataType = SqlCeDataType.floatCE;
                         break;
                     case "int":
-                        colDesc.DataType = SqlCeDataType.INT;
+                        colDesc.DataType = SqlCeDataType.intCE;
                         break;
                     case "nvarchar":
-                        colDesc.DataType = SqlCeDataType.NVARCHAR;
+                        colDesc.DataType = SqlCeDataType.nvarcharCE;
                         break;
                     case "real":
-                        colDesc.DataType = SqlCeDataType.REAL;
+                        colDesc.DataType = SqlCeDataType.realCE;
                         break;
                     case "smallint":
-                        colDesc.DataType = SqlCeDataType.SMALLINT;
+                        colDesc.DataType = SqlCeDataType.smallintCE;
                         break;
                     case "uniqueidentifier":
-                        colDesc.DataType = SqlCeDataType.UNIQUEIDENTIFIER;
+                        colDesc.DataType = SqlCeDataType.uniqueidentifierCE;
                         break;
                 }
                 // Each optional metadata column is checked for DBNull before its typed getter,
@@ -232,7 +232,7 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
         {
              Validation.fill(colVal, desc);
                 
-            if(desc.DataType == SqlCeDataType.DATETIME)
+            if(desc.DataType == SqlCeDataType.datetimeCE)
             {
                 value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             }

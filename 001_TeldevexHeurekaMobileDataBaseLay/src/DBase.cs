@@ -89,23 +89,19 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
                 value = value.Replace(",", ".");
                 switch (dataType)
                 {
-                    case SqlCeDataType.boolean:
+                    case SqlCeDataType.bitCE:
                         if (value.ToUpper() == "TRUE")
                             value = "1";
                         else if (value.ToUpper() == "FALSE")
                             value = "0";
                         break;
 
-                    case SqlCeDataType.nvarchar:
-                    case SqlCeDataType.ntext:
+                    case SqlCeDataType.nvarcharCE:
                         if (value.IndexOf("'") < 0)
                             value = "'" + value + "'";
                         break;
 
-					case SqlCeDataType.nchar:
-						break;
-
-                    case SqlCeDataType.uniqueidentifier:
+                    case SqlCeDataType.uniqueidentifierCE:
                         if (value.IndexOf("{") < 0)
                             value = "'{" + value + "}'";
                         break;

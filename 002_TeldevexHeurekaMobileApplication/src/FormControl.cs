@@ -146,7 +146,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             {
                 // The tree record list is indexed by column order, so it is one row of columns,
                 // not a list of rows.
-                Guid refUnitTreeGuid = new Guid(refUnitTreeList[ReferenceUnitTreeDesc["ReferenceUnitTreeGUID"].ColumnOrder - 1].ColumnValue);
+                Guid refUnitTreeGuid = new Guid(refUnitTreeList[ReferenceUnitTreeDesc["ReferenceUnitTreeGUID"].ColumnOrder - 1].Value);
                 listTree = dbSqlCeRead.GetControlTree(refUnitTreeGuid);
                 listTreeSample = dbSqlCeRead.GetControlTreeSample(refUnitTreeGuid);
             }
@@ -155,7 +155,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             if (refUnitPlantList.Count > 0)
             {
                 Dictionary<string, ColumnDesc> ReferenceUnitPlantDesc = _project.ReferenceUnitPlantDesc;
-                Guid refUnitPlantGuid = new Guid(refUnitPlantList[ReferenceUnitPlantDesc["ReferenceUnitPlantGUID"].ColumnOrder - 1].ColumnValue);
+                Guid refUnitPlantGuid = new Guid(refUnitPlantList[ReferenceUnitPlantDesc["ReferenceUnitPlantGUID"].ColumnOrder - 1].Value);
                 listPlantMain = dbSqlCeRead.GetControlPlantMain(refUnitPlantGuid);
                 listPlantBi = dbSqlCeRead.GetControlPlantBi(refUnitPlantGuid);
             }
@@ -233,7 +233,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             List<List<CheckColumn>> deadTreeList = dbSqlCeRead.GetControlTreeDead(referenceUnitGuid);
             if(refUnitTreeList.Count > 0)
             {
-                Guid refUnitTreeGuid = new Guid(refUnitTreeList[ReferenceUnitTreeDesc["ReferenceUnitTreeGUID"].ColumnOrder - 1].ColumnValue);
+                Guid refUnitTreeGuid = new Guid(refUnitTreeList[ReferenceUnitTreeDesc["ReferenceUnitTreeGUID"].ColumnOrder - 1].Value);
                 listTree = dbSqlCeRead.GetControlTree(refUnitTreeGuid);
                 listTreeSample = dbSqlCeRead.GetControlTreeSample(refUnitTreeGuid);
             }
@@ -413,8 +413,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     _arrayValues[i].Visible = true;
                     // A blank short name would leave a leading ": ", so in that case only the
                     // description is shown.
-                    if (_listColumns[_validPos[currentPos - (3 - i)]].ColumnShortName.Trim().Length > 0)
-                        _arrayValues[i].Text = _listColumns[_validPos[currentPos - (3 - i)]].ColumnShortName.Trim() + ": " + _listColumns[_validPos[currentPos - (3 - i)]].ErrorDescription.Trim();
+                    if (_listColumns[_validPos[currentPos - (3 - i)]].ShortName.Trim().Length > 0)
+                        _arrayValues[i].Text = _listColumns[_validPos[currentPos - (3 - i)]].ShortName.Trim() + ": " + _listColumns[_validPos[currentPos - (3 - i)]].ErrorDescription.Trim();
                     else
                         _arrayValues[i].Text = _listColumns[_validPos[currentPos - (3 - i)]].ErrorDescription.Trim();
                 }

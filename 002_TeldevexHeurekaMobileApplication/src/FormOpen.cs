@@ -2,11 +2,13 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.IO;
+using System.Data.SqlServerCe;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files;
+using Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory;
 
 namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 {
@@ -153,16 +155,57 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 		}
 
 		/// <summary>
-		/// Makes the selected database the project's inventory.
+		/// Makes the selected database the project's inventory and opens its treatment units.
 		/// </summary>
 		private void openDatabase()
 		{
 			if (_listOfFiles.Count == 0)
 				return;
 
+			Cursor.Current = Cursors.WaitCursor;
 			_project.DatabaseDir = _listOfDirs[_currentPos];
 			_project.DatabaseFile = _listOfFiles[_currentPos];
 			_project.SelectedArea = _listOfDirs[_currentPos];
+			try
+			{
+				loadInventory(_project);
+			}
+			catch (SqlCeException ex)
+			{
+				Cursor.Current = Cursors.Default;
+				MessageBox.Show("Could not open database: " + ex.Message);
+				return;
+			}
+
+			FormTreatmentUnitList treatmentUnitList = new FormTreatmentUnitList(_project);
+			Cursor.Current = Cursors.Default;
+			treatmentUnitList.ShowDialog();
+			treatmentUnitList.Dispose();
+		}
+
+		/// <summary>
+		/// Brings the project's database up to date and loads its column descriptions into the
+		/// project. Every database object copies the database location when it is created, so they
+		/// are created after DatabaseDir and DatabaseFile are set.
+		/// </summary>
+		private static void loadInventory(Project project)
+		{
+			new DBSqlCeVersionUpdate(project).Update("1.00");
+			DBSqlCeRead read = new DBSqlCeRead(project);
+			read.AlphaDeltaExist();
+			project.TreatmentUnitDesc = read.GetColumnDescData("TreatmentUnit");
+			project.ReferenceUnitDesc = read.GetColumnDescData("ReferenceUnit");
+			project.ReferenceUnitTreeDesc = read.GetColumnDescData("ReferenceUnitTree");
+			project.ReferenceUnitPlantDesc = read.GetColumnDescData("ReferenceUnitPlant");
+			project.ReferenceUnitSiteDataDesc = read.GetColumnDescData("ReferenceUnitSiteData");
+			project.ReferenceAlphaDeltaDesc = read.GetColumnDescData("ReferenceUnitAlphaDelta");
+			project.TreeDesc = read.GetColumnDescData("Tree");
+			project.TreeSampleDesc = read.GetColumnDescData("TreeSample");
+			project.TreeDeadDesc = read.GetColumnDescData("TreeDead");
+			project.PlantMainDesc = read.GetColumnDescData("PlantMain");
+			project.PlantBiDesc = read.GetColumnDescData("PlantBi");
+			project.SitePositionDesc = read.GetColumnDescData("SitePosition");
+			project.TreatmentHistoryDesc = read.GetColumnDescData("TreatmentHistory");
 		}
 
 		#endregion methods

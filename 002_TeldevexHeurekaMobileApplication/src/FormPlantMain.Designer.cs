@@ -1,4 +1,5 @@
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
+using CustomControls = Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 
 namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 {

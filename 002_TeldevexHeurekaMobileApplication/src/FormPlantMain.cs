@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
+using CustomControls = Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Tables; 
 
 

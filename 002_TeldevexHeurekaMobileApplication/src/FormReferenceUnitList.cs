@@ -635,7 +635,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         private void FormReferenceUnitList_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             DBSqlCeRead dbSqlCeRead = new DBSqlCeRead(_project);
-            _project.UpdateTreeOrPlantExist(dbSqlCeRead.TreeOrPlantExist(_tuGUID));
+            _project.UpdateTreeOrPlantExist(dbSqlCeRead.TreeOrPlantExistInTreatmentUnit(_tuGUID));
         }
 
         private void brnPlotMap_MouseUp(object sender, MouseEventArgs e)

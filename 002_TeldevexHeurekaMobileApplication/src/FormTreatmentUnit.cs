@@ -156,7 +156,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 			_project.TreamentUnitGuid					= new Guid(_tu.GetValue(dictDesc["TreatmentUnitGUID"].ColumnOrder - 1));
 			DBSqlCeRead x								= new DBSqlCeRead(_project);
 
-			_project.UpdateTreeOrPlantExist(x.TreeOrPlantExist(_project.TreamentUnitGuid));
+			_project.UpdateTreeOrPlantExist(x.TreeOrPlantExistInTreatmentUnit(_project.TreamentUnitGuid));
 			dictDesc	= _project.TreatmentUnitDesc;
 		}
         private void ClickLableDesc_Click(object sender, EventArgs e) { }

@@ -7,6 +7,8 @@ using System.Text;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
+using CustomControls = Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
+using Tables = Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Tables;
 using Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory;
 
 namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory

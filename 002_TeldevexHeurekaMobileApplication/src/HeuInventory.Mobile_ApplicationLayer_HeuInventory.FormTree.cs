@@ -730,11 +730,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                 Dictionary<string, ColumnDesc> desc = _project.TreeDesc;
                 if (!string.IsNullOrEmpty(_selectedTree.GetValue(desc["Diameter"].ColumnOrder - 1)))
                 {
-                    RandomParam random = new RandomParam();
-
                     // Convert.ToInt32 throws a FormatException if the diameter text is not a whole
                     // number.
-                    bool isSamp = random.IsSampleTree(Convert.ToInt32(_selectedTree.GetValue(desc["Diameter"].ColumnOrder - 1)), _project);
+                    bool isSamp = RandomParam.IsSampleTree(Convert.ToInt32(_selectedTree.GetValue(desc["Diameter"].ColumnOrder - 1)), _project);
 
                     if (isSamp)
                     {

@@ -61,33 +61,33 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory.Read
         /// <returns>Den konverterade datatypen</returns>
         private SqlCeDataType ConvertSqlType(string value)
         {
-            SqlCeDataType returnSqlCeDataType = SqlCeDataType.Int;
+            SqlCeDataType returnSqlCeDataType = SqlCeDataType.intCE;
 
             switch (value)
             {
                 case "bit":
-                    returnSqlCeDataType = SqlCeDataType.Bit;
+                    returnSqlCeDataType = SqlCeDataType.bitCE;
                     break;
                 case "datetime":
-                    returnSqlCeDataType = SqlCeDataType.DateTime;
+                    returnSqlCeDataType = SqlCeDataType.datetimeCE;
                     break;
                 case "float":
-                    returnSqlCeDataType = SqlCeDataType.Float;
+                    returnSqlCeDataType = SqlCeDataType.floatCE;
                     break;
                 case "int":
-                    returnSqlCeDataType = SqlCeDataType.Int;
+                    returnSqlCeDataType = SqlCeDataType.intCE;
                     break;
                 case "nvarchar":
-                    returnSqlCeDataType = SqlCeDataType.NVarChar;
+                    returnSqlCeDataType = SqlCeDataType.nvarcharCE;
                     break;
                 case "real":
-                    returnSqlCeDataType = SqlCeDataType.Real;
+                    returnSqlCeDataType = SqlCeDataType.realCE;
                     break;
                 case "smallint":
-                    returnSqlCeDataType = SqlCeDataType.SmallInt;
+                    returnSqlCeDataType = SqlCeDataType.smallintCE;
                     break;
                 case "uniqueidentifier":
-                    returnSqlCeDataType = SqlCeDataType.UniqueIdentifier;
+                    returnSqlCeDataType = SqlCeDataType.uniqueidentifierCE;
                     break;
             }
 
