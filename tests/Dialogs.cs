@@ -21,17 +21,18 @@ namespace Teldevex.Heureka.Mobile.Tests
         {
             List<Form> seen = new List<Form>();
             List<Form> before = new List<Form>();
-            foreach (Form f in Application.OpenForms) before.Add(f);
+            before.AddRange(OpenForms());
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
+                foreach (Form f in new List<Form>(OpenForms()))
                 {
                     if (before.Contains(f) || !f.Visible || !f.Modal) continue;
                     if (!seen.Contains(f)) seen.Add(f);
                     DialogResult result = answer(f);
-                    if (result != DialogResult.None) f.DialogResult = result;
+                    if (result == DialogResult.None) continue;
+                    f.DialogResult = result;
                     return;
                 }
             };
@@ -41,12 +42,24 @@ namespace Teldevex.Heureka.Mobile.Tests
             return seen;
         }
 
+        private static List<Form> OpenForms()
+        {
+            List<Form> forms = new List<Form>();
+            foreach (Form f in Application.OpenForms) forms.Add(f);
+            return forms;
+        }
+
         /// <summary>
         /// Calls a private handler of a form, e.g. its KeyDown or a button's MouseUp.
         /// </summary>
         public static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        public static void CallStatic(Type type, string method, params object[] args)
+        {
+            type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
         }
 
         public static void Key(Form form, string handler, Keys key)

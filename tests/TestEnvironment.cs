@@ -3,12 +3,14 @@ using System.IO;
 using System.Text;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files;
+using Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory;
+using Mono.Data.Sqlite;
 
 namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
     /// The files the program finds beside itself: app.ini, as the program writes it, with the
-    /// keys a test sets.
+    /// keys a test sets, and the sample inventory built from the shipped Inventory.sql.
     /// </summary>
     static class TestEnvironment
     {
@@ -34,6 +36,45 @@ namespace Teldevex.Heureka.Mobile.Tests
                 else lines[i] = keyValues[k] + "=" + keyValues[k + 1];
             }
             File.WriteAllLines(ini, lines.ToArray(), enc);
+        }
+    
+        /// <summary>
+        /// Folder that app.ini's DatabasePath points at; it holds Sample/Inventory.sdf.
+        /// </summary>
+        public static string DatabasePath
+        {
+            get { return Path.Combine(ProgramDir, "databases") + "/"; }
+        }
+
+        /// <summary>
+        /// Builds a fresh sample inventory from Inventory.sql, points app.ini at it and opens it as
+        /// FormOpen does: returns a project with the database set and its column descriptions loaded.
+        /// </summary>
+        public static Project OpenInventory(params string[] keyValues)
+        {
+            string dir = Path.Combine(DatabasePath, "Sample");
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "Inventory.sdf");
+            File.Delete(file);
+            using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
+            {
+                conn.Open();
+                SqliteCommand cmd = new SqliteCommand(File.ReadAllText(Path.Combine(ProgramDir, "Inventory.sql")), conn);
+                cmd.ExecuteNonQuery();
+            }
+            List<string> settings = new List<string>(keyValues);
+            settings.Add("DatabasePath");
+            settings.Add(DatabasePath);
+            Settings(settings.ToArray());
+
+            Project project = new Project();
+            project.DisplayWidth = 240;
+            project.DisplayHeight = 320;
+            project.DatabaseDir = "Sample";
+            project.DatabaseFile = "Inventory.sdf";
+            project.SelectedArea = "Sample";
+            Dialogs.CallStatic(typeof(FormOpen), "loadInventory", project);
+            return project;
         }
     }
 }

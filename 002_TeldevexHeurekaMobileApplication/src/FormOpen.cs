@@ -219,7 +219,14 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
 			_currentPos = 0;
 			this.showPos(_currentPos);
+		}
 
+		/// <summary>
+		/// With no database there is nothing to choose: says so and goes back to the menu. A form
+		/// closes only once it is shown, so this is not done on Load.
+		/// </summary>
+		private void FormOpen_Shown(object sender, EventArgs e)
+		{
 			if (_listOfFiles.Count == 0)
 			{
 				MessageBox.Show("No inventory database found in " + _project.DatabasePath);
@@ -417,6 +424,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 			this.Text = "FormOpen";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 			this.Load += new System.EventHandler(this.FormOpen_Load);
+			this.Shown += new System.EventHandler(this.FormOpen_Shown);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormOpen_KeyDown);
 			this.ResumeLayout(false);
 		}
