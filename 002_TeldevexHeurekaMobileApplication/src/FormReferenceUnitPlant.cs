@@ -626,7 +626,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             int numberOfPlants = dbSqlCeRead.GetNumberOfPlants(referenceUnitPlant);
             if (numberOfPlants == 0)
             {
-                if (MessageBox.Show("No stems registred, OK?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.OK)
+                if (MessageBox.Show("No stems registred, OK?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
                     this.Close();
                 }

@@ -505,9 +505,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 			setSampleParams();
             FormControl formControl = new FormControl(_project);
 			Cursor.Current = Cursors.Default;
-			// A true result means the check found problems: the dialog is shown and the plot list
+			// A false result means the check found problems: the dialog is shown and the plot list
 			// is not opened.
-			if (formControl.CheckTreamentUnitRight(_tu))
+			if (!formControl.CheckTreamentUnitRight(_tu))
 			{
 				formControl.ShowDialog();
 				formControl.Dispose();
