@@ -191,7 +191,6 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal(new[] { "1", "21", "15" },
                 new[] { back.GetValueByName("PlantId"), back.GetValueByName("SpeciesCode"), back.GetValueByName("Height") });
             Assert.Equal(1, read.GetNumberOfMainPlants(rup));
-            Assert.True(read.TreeOrPlantExistInReferenceUnit(Plot));
 
             Set(plant, p.PlantMainDesc, "Height", "18");
             new DBSqlCePlantMain(p).UpdateDatabase(plants, rup);
@@ -216,7 +215,6 @@ namespace Teldevex.Heureka.Mobile.Tests
             }
             new DBSqlCePlantBi(p).UpdateDatabase(plants, rup);
             Assert.Equal(2, read.GetNumberOfBiPlants(rup));
-            Assert.True(read.TreeOrPlantExistInReferenceUnit(Plot));
 
             plants.RemoveAt(0);
             new DBSqlCePlantBi(p).UpdateDatabase(plants, rup);

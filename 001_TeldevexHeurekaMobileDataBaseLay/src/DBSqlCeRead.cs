@@ -407,12 +407,12 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
             .Append(whereClause)
             .Append("   UNION ")
             .Append(commonSelect)
-            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitGuid = ReferenceUnit.ReferenceUnitGuid ")
+            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitPlantGuid = ReferenceUnit.ReferenceUnitGuid ")
             .Append(" INNER JOIN PlantMain on PlantMain.ReferenceUnitPlantGuid = ReferenceUnitPlant.ReferenceUnitPlantGuid ")
             .Append(whereClause)
             .Append("   UNION ")
             .Append(commonSelect)
-            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitGuid = ReferenceUnit.ReferenceUnitGuid ")
+            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitPlantGuid = ReferenceUnit.ReferenceUnitGuid ")
             .Append(" INNER JOIN PlantBi on PlantBi.ReferenceUnitPlantGuid = ReferenceUnitPlant.ReferenceUnitPlantGuid ")
             .Append(whereClause);
 
