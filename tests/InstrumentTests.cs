@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -16,10 +15,8 @@ namespace Teldevex.Heureka.Mobile.Tests
     /// </summary>
     public class InstrumentTests : IDisposable
     {
-        private string _dir;
+        private Pty _pty = new Pty();
         private string _port;
-        private Process _socat;
-        private FileStream _peer;
         private Project _project;
         private AutoResetEvent _called = new AutoResetEvent(false);
 
@@ -27,34 +24,18 @@ namespace Teldevex.Heureka.Mobile.Tests
         {
             TestEnvironment.Settings();
             _project = new Project();
-            _dir = Path.Combine(Path.GetTempPath(), "instruments-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(_dir);
-            _port = Path.Combine(_dir, "COM8");
-            ProcessStartInfo info = new ProcessStartInfo("socat",
-                "pty,raw,echo=0,link=" + _port + " pty,raw,echo=0,link=" + _port + "-peer");
-            info.UseShellExecute = false;
-            _socat = Process.Start(info);
-            for (int i = 0; i < 50 && !(File.Exists(_port) && File.Exists(_port + "-peer")); i++)
-            {
-                Thread.Sleep(100);
-            }
-            _peer = new FileStream(_port + "-peer", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+            _port = _pty.Port;
         }
 
         public void Dispose()
         {
             _project.Dispose();
-            _peer.Close();
-            _socat.Kill();
-            _socat.WaitForExit();
-            Directory.Delete(_dir, true);
+            _pty.Dispose();
         }
 
         private void Play(string record)
         {
-            byte[] bytes = Encoding.ASCII.GetBytes(record);
-            _peer.Write(bytes, 0, bytes.Length);
-            _peer.Flush();
+            _pty.Play(record);
         }
 
         [Fact]

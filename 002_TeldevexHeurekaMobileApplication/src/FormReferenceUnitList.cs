@@ -116,7 +116,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.lblGpsDist.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lblGpsDist.Location = new System.Drawing.Point(121, 279);
             this.lblGpsDist.Name = "lblGpsDist";
-            this.lblGpsDist.Size = new System.Drawing.Size(77, 20);
+            // 23 high: Mono draws no text in a label lower than its font's line height.
+            this.lblGpsDist.Size = new System.Drawing.Size(77, 23);
             // 
             // lblGpsDirection
             // 
@@ -125,7 +126,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.lblGpsDirection.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lblGpsDirection.Location = new System.Drawing.Point(121, 300);
             this.lblGpsDirection.Name = "lblGpsDirection";
-            this.lblGpsDirection.Size = new System.Drawing.Size(77, 20);
+            // 23 high: Mono draws no text in a label lower than its font's line height.
+            this.lblGpsDirection.Size = new System.Drawing.Size(77, 23);
             // 
             // btnRight
             // 

@@ -178,7 +178,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.lblGpsCount.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lblGpsCount.Location = new System.Drawing.Point(123, 279);
             this.lblGpsCount.Name = "lblGpsCount";
-            this.lblGpsCount.Size = new System.Drawing.Size(75, 20);
+            // 23 high: Mono draws no text in a label lower than its font's line height.
+            this.lblGpsCount.Size = new System.Drawing.Size(75, 23);
             // 
             // FormReferenceUnitSiteData
             // 
@@ -746,6 +747,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         {
             int numNoOfPoss = 0;
             if (_listOfListOfGpsPos == null) { _listOfListOfGpsPos = new System.Collections.Generic.List<System.Collections.Generic.List<GPSPos>>(); }
+            _listOfListOfGpsPos.Add(_listOfGpsPos);
             foreach (System.Collections.Generic.List<GPSPos> elem in _listOfListOfGpsPos)
             {
                 foreach (GPSPos gpsPos in elem) 
@@ -755,7 +757,6 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             }
             lblGpsCount.Text = numNoOfPoss.ToString();
             lblGpsCount.Refresh();
-            _listOfListOfGpsPos.Add(_listOfGpsPos);
 
         }
 

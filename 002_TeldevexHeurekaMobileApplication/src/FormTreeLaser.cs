@@ -199,7 +199,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.lblReceiving.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lblReceiving.Location = new System.Drawing.Point(161, 281);
             this.lblReceiving.Name = "lblReceiving";
-            this.lblReceiving.Size = new System.Drawing.Size(77, 20);
+            // 23 high: Mono draws no text in a label lower than its font's line height.
+            this.lblReceiving.Size = new System.Drawing.Size(77, 23);
             // 
             // lblInfo
             // 

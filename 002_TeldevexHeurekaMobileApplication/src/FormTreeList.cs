@@ -133,7 +133,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.lblLastDist.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lblLastDist.Location = new System.Drawing.Point(121, 280);
             this.lblLastDist.Name = "lblLastDist";
-            this.lblLastDist.Size = new System.Drawing.Size(77, 20);
+            // 23 high: Mono draws no text in a label lower than its font's line height.
+            this.lblLastDist.Size = new System.Drawing.Size(77, 23);
             // 
             // lblReceive
             // 
