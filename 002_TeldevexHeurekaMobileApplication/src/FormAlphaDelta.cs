@@ -342,9 +342,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         /// <summary>
         /// Chooses the input panel for the selected field. A ValidValues list with more than one
         /// '|'-separated choice uses the left/right picker. A null list or a single entry uses the
-        /// numeric pad. Only one panel is ever left shown. The panel is brought to the front only
-        /// when it is already visible and the call comes from Enter. Every other call hides it, so
-        /// a tap or a move closes the panel.
+        /// numeric pad. Only one panel is ever left shown. Enter brings a hidden panel to the front
+        /// and hides a shown one. Every other call hides it, so a tap or a move closes the panel.
         /// </summary>
         private void showPanel(bool keyEnter)
         {
@@ -358,20 +357,20 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     if (validValues.Length > 1)
                     {
                         _InputPanelNumeric.Hide();
-                        if (_InputPanelLeftRight.Visible & keyEnter) _InputPanelLeftRight.BringPanelToFront(this, desc, _arrayValues[3], _referenceUnitAlphaDelta.GetValue(_validPos[_currentPos]));
+                        if (!_InputPanelLeftRight.Visible & keyEnter) _InputPanelLeftRight.BringPanelToFront(this, desc, _arrayValues[3], _referenceUnitAlphaDelta.GetValue(_validPos[_currentPos]));
                         else _InputPanelLeftRight.Visible = false;
                     }
                     else
                     {
                         _InputPanelLeftRight.Hide();
-                        if (_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, desc, _arrayValues[3]);
+                        if (!_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, desc, _arrayValues[3]);
                         else _InputPanelNumeric.Visible = false;
                     }
                 }
                 else
                 {
                     _InputPanelLeftRight.Hide();
-                    if (_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, desc, _arrayValues[3]);
+                    if (!_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, desc, _arrayValues[3]);
                     else _InputPanelNumeric.Visible = false;
                 }
             }

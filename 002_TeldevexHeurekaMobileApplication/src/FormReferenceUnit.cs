@@ -426,7 +426,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     if (temp.Length > 1)
                     {
                         _InputPanelNumeric.Hide();
-                        if(_InputPanelLeftRight.Visible && keyEnter)
+                        if(!_InputPanelLeftRight.Visible && keyEnter)
                             _InputPanelLeftRight.BringPanelToFront(this, ColumnDesc, this._arrayValues[3], this._ru.GetValue(_validPos[_currentPos]));
                         else
                             _InputPanelLeftRight.Visible = false;
@@ -434,7 +434,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     else
                     {
                         _InputPanelLeftRight.Hide();
-                        if (_InputPanelNumeric.Visible && keyEnter)
+                        if (!_InputPanelNumeric.Visible && keyEnter)
                             _InputPanelNumeric.BringPanelToFront(this, ColumnDesc, this._arrayValues[3]);
                         else
                             _InputPanelNumeric.Visible = false;
@@ -444,7 +444,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                 else
                 {
                     _InputPanelLeftRight.Hide();
-                    if (_InputPanelNumeric.Visible && keyEnter)
+                    if (!_InputPanelNumeric.Visible && keyEnter)
                         _InputPanelNumeric.BringPanelToFront(this, ColumnDesc, this._arrayValues[3]);
                     else
                         _InputPanelNumeric.Visible = false;

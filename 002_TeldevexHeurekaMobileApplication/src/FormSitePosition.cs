@@ -312,8 +312,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     {
                         _InputPanelNumeric.Hide();
                         // The non-short-circuit & evaluates both operands. The result is true only
-                        // when the panel is visible and the call came from a key or click.
-                        if (_InputPanelLeftRight.Visible & keyEnter)
+                        // when the panel is hidden and the call came from a key or click.
+                        if (!_InputPanelLeftRight.Visible & keyEnter)
                             _InputPanelLeftRight.BringPanelToFront(this, columnDesc, _arrayValues[3], _selectedSitePosition.GetValue(_validPos[_currentPos]));
                         else
                             _InputPanelLeftRight.Visible = false;
@@ -321,7 +321,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     else
                     {
                         _InputPanelLeftRight.Hide();
-                        if (_InputPanelNumeric.Visible & keyEnter)
+                        if (!_InputPanelNumeric.Visible & keyEnter)
                             _InputPanelNumeric.BringPanelToFront(this, columnDesc, _arrayValues[3]);
                         else
                             _InputPanelNumeric.Visible = false;
@@ -331,7 +331,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                 else
                 {
                     _InputPanelLeftRight.Hide();
-                    if (_InputPanelNumeric.Visible & keyEnter)
+                    if (!_InputPanelNumeric.Visible & keyEnter)
                         _InputPanelNumeric.BringPanelToFront(this, columnDesc, _arrayValues[3]);
                     else
                         _InputPanelNumeric.Visible = false;

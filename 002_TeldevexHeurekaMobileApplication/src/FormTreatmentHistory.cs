@@ -269,7 +269,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         /// <summary>
         /// Picks the editor for the current row. ValidValues with more than one '|'-separated entry
         /// use the left/right picker, and anything else uses the numeric panel. A panel is shown
-        /// only when keyEnter is true and it is already Visible; otherwise both end up hidden.
+        /// only when keyEnter is true and it is hidden; otherwise both end up hidden.
         /// </summary>
         private void showPanel(bool keyEnter)
         {
@@ -284,7 +284,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                      if (tmp.Length>1)
                      {
                          _InputPanelNumeric.Hide();
-                         if (_InputPanelLeftRight.Visible && keyEnter)
+                         if (!_InputPanelLeftRight.Visible && keyEnter)
                              _InputPanelLeftRight.BringPanelToFront(this, cd, _arrayValues[3],_selectedTreatmetHistory.GetValue(_validPos[_currentPos]));
                          else
                              _InputPanelLeftRight.Visible = false;
@@ -292,7 +292,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                      else
                      {
                          _InputPanelLeftRight.Hide();
-                         if (_InputPanelNumeric.Visible && keyEnter)
+                         if (!_InputPanelNumeric.Visible && keyEnter)
                          _InputPanelNumeric.BringPanelToFront(this, cd, _arrayValues[3]);
                          else
                          _InputPanelNumeric.Visible = false;
@@ -301,7 +301,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                  else
                  {
                      _InputPanelLeftRight.Hide();
-                     if(_InputPanelNumeric.Visible && keyEnter)
+                     if(!_InputPanelNumeric.Visible && keyEnter)
                      _InputPanelNumeric.BringPanelToFront(this, cd, _arrayValues[3]);
                      else
                          _InputPanelNumeric.Visible = false;

@@ -190,10 +190,10 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 					{
 						_InputPanelNumeric.Hide();
 
-						// A panel is only brought up when it is already showing and Enter was
-						// pressed. Every other call keeps the matching panel hidden, so moving
-						// rows or pressing OK closes any open panel.
-						if (_InputPanelLeftRight.Visible & keyEnter)
+						// A panel is only brought up when it is hidden and Enter was pressed.
+						// Every other call keeps the matching panel hidden, so moving rows or
+						// pressing OK again closes any open panel.
+						if (!_InputPanelLeftRight.Visible & keyEnter)
 							_InputPanelLeftRight.BringPanelToFront(this, cd, _arrayValues[3], _tu.GetValue(this._validPos[_currentPos]));
 						else
 							_InputPanelLeftRight.Visible = false;
@@ -202,7 +202,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 					{
 						_InputPanelLeftRight.Hide();
 
-						if (_InputPanelNumeric.Visible & keyEnter)
+						if (!_InputPanelNumeric.Visible & keyEnter)
 							_InputPanelNumeric.BringPanelToFront(this, cd, _arrayValues[3]);
 						else
 							_InputPanelNumeric.Visible = false;
@@ -212,7 +212,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 				{
 					_InputPanelLeftRight.Hide();
 
-					if (_InputPanelNumeric.Visible & keyEnter)
+					if (!_InputPanelNumeric.Visible & keyEnter)
 						_InputPanelNumeric.BringPanelToFront(this, cd, _arrayValues[3]);
 					else
 						_InputPanelNumeric.Visible = false;

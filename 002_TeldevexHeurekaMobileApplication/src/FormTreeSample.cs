@@ -258,8 +258,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory {
         }
 
         /// <summary>
-        /// keyEnter true opens a panel only if that panel type is already visible, otherwise every
-        /// panel is hidden. Fields whose ValidValues contain a '|' use the pick-list panel, all
+        /// keyEnter true opens a panel only if that panel type is hidden, otherwise every panel is
+        /// hidden. Fields whose ValidValues contain a '|' use the pick-list panel, all
         /// others use the numeric panel.
         /// </summary>
         private void showPanel(bool keyEnter) {
@@ -272,20 +272,20 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory {
                         _InputPanelNumeric.Hide();
                         // Non-short-circuit & on bools; both sides are plain property reads, so
                         // the result matches &&.
-                        if (_InputPanelLeftRight.Visible & keyEnter)
+                        if (!_InputPanelLeftRight.Visible & keyEnter)
                             _InputPanelLeftRight.BringPanelToFront(this, columnDesc, _arrayValues[3], _selectedTreeSample.GetValue(_validPos[_currentPos]));
                         else
                             _InputPanelLeftRight.Visible = false;
                     } else {
                         _InputPanelLeftRight.Hide();
-                        if (_InputPanelNumeric.Visible & keyEnter)
+                        if (!_InputPanelNumeric.Visible & keyEnter)
                             _InputPanelNumeric.BringPanelToFront(this, columnDesc, _arrayValues[3]);
                         else
                             _InputPanelNumeric.Visible = false;
                     }
                 } else {
                     _InputPanelLeftRight.Hide();
-                    if (_InputPanelNumeric.Visible & keyEnter)
+                    if (!_InputPanelNumeric.Visible & keyEnter)
                         _InputPanelNumeric.BringPanelToFront(this, columnDesc, _arrayValues[3]);
                     else
                         _InputPanelNumeric.Visible = false;

@@ -531,18 +531,18 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     if (list.Length > 1)
                     {
                         _InputPanelNumeric.Hide();
-                        if (_InputPanelLeftRight.Visible & keyEnter) _InputPanelLeftRight.BringPanelToFront(this, colDesc, _arrayValues[3], _selectedTree.GetValue(_validPos[_currentPos])); else _InputPanelLeftRight.Visible = false;
+                        if (!_InputPanelLeftRight.Visible & keyEnter) _InputPanelLeftRight.BringPanelToFront(this, colDesc, _arrayValues[3], _selectedTree.GetValue(_validPos[_currentPos])); else _InputPanelLeftRight.Visible = false;
                     }
                     else
                     {
                         _InputPanelLeftRight.Hide();
-                        if (_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, colDesc, _arrayValues[3]); else _InputPanelNumeric.Visible = false;
+                        if (!_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, colDesc, _arrayValues[3]); else _InputPanelNumeric.Visible = false;
                     }
                 }
                 else
                 {
                     _InputPanelLeftRight.Hide();
-                    if ( _InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, colDesc, _arrayValues[3]); else _InputPanelNumeric.Visible = false;
+                    if ( !_InputPanelNumeric.Visible & keyEnter) _InputPanelNumeric.BringPanelToFront(this, colDesc, _arrayValues[3]); else _InputPanelNumeric.Visible = false;
                 }
             }
             else
