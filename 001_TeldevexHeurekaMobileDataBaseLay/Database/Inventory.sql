@@ -288,7 +288,7 @@ INSERT INTO ColumnDescription (TableName, ColumnName, ColumnOrder, DescShort, De
 ('TreeSample', 'Distance', 13, 'Dist m', 'Distance from centre (m)', 'float', NULL, 2, '0-100', NULL, 0, 1, 1, 1, NULL),
 ('TreeSample', 'XCoordinate', 14, 'X m', 'X from centre (m)', 'float', NULL, 2, NULL, NULL, 0, 1, 1, 1, NULL),
 ('TreeSample', 'YCoordinate', 15, 'Y m', 'Y from centre (m)', 'float', NULL, 2, NULL, NULL, 0, 1, 1, 1, NULL),
-('TreeSample', 'Height', 16, 'Ht dm', 'Height (dm)', 'int', NULL, 0, '0-500', NULL, 1, 1, 1, 1, NULL),
+('TreeSample', 'Height', 16, 'Ht dm', 'Height (dm)', 'int', NULL, 0, '0-500', NULL, 0, 1, 1, 1, NULL),
 ('TreeSample', 'Quality', 17, 'Quality', 'Stem quality', 'int', NULL, 0, '1-4', NULL, 0, 1, 1, 1, NULL),
 ('TreeSample', 'Damage', 18, 'Damage', 'Damage code', 'int', NULL, 0, '0-9', NULL, 0, 1, 1, 1, NULL),
 ('TreeSample', 'Checked', 19, 'Checked', 'Checked', 'int', NULL, 0, '0|1', 'No|Yes', 0, 1, 1, 1, '0'),
