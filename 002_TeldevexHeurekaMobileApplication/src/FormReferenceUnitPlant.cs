@@ -626,10 +626,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             int numberOfPlants = dbSqlCeRead.GetNumberOfPlants(referenceUnitPlant);
             if (numberOfPlants == 0)
             {
-                if (MessageBox.Show("No stems registred, OK?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
-                {
-                    this.Close();
-                }
+                if (MessageBox.Show("No stems registred, OK?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                    return;
             }
            FormControl frmControl = new FormControl(_project);
             Cursor.Current = Cursors.Default;
