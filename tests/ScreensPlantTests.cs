@@ -15,19 +15,9 @@ namespace Teldevex.Heureka.Mobile.Tests
     /// </summary>
     public class ScreensPlantTests
     {
-        /// <summary>
-        /// The regeneration plot's header as its screen stores it when Right opens the stems' menu.
-        /// </summary>
         private static ReferenceUnitPlant PlantHeader(Project project, ReferenceUnit ru)
         {
-            FormReferenceUnitPlant header = new FormReferenceUnitPlant(project, ru);
-            header.Show();
-            List<Form> seen = Dialogs.Run(delegate { Dialogs.Key(header, "FormReferenceUnitPlant_KeyDown", Keys.Right); },
-                delegate { return DialogResult.Cancel; });
-            Assert.IsType<FormMainOrBiPlant>(seen[0]);
-            ReferenceUnitPlant rup = (ReferenceUnitPlant)Dialogs.Field(header, "_referenceUnitPlant");
-            header.Dispose();
-            return rup;
+            return (ReferenceUnitPlant)ScreensTreeTests.Header(new FormReferenceUnitPlant(project, ru), "_referenceUnitPlant", typeof(FormMainOrBiPlant));
         }
 
         private static Guid Key(ReferenceUnitPlant rup)

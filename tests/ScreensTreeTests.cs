@@ -41,17 +41,22 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         /// <summary>
-        /// The caliper plot's header as its screen stores it when Right opens the plot's caliper menu.
+        /// A plot header's row as its screen stores it when Right opens the menu below it.
         /// </summary>
+        internal static TableBase Header(Form header, string row, Type menu)
+        {
+            header.Show();
+            List<Form> seen = Dialogs.Run(delegate { Dialogs.Key(header, header.GetType().Name + "_KeyDown", Keys.Right); },
+                delegate { return DialogResult.Cancel; });
+            Assert.IsType(menu, seen[0]);
+            TableBase stored = (TableBase)Dialogs.Field(header, row);
+            header.Dispose();
+            return stored;
+        }
+
         private static Guid TreeHeader(Project project, ReferenceUnit ru)
         {
-            FormReferenceUnitTree header = new FormReferenceUnitTree(project, ru);
-            header.Show();
-            List<Form> seen = Dialogs.Run(delegate { Dialogs.Key(header, "FormReferenceUnitTree_KeyDown", Keys.Right); },
-                delegate { return DialogResult.Cancel; });
-            Assert.IsType<FormTreeOrSampleTree>(seen[0]);
-            ReferenceUnitTree rut = (ReferenceUnitTree)Dialogs.Field(header, "_referenceUnitTree");
-            header.Dispose();
+            TableBase rut = Header(new FormReferenceUnitTree(project, ru), "_referenceUnitTree", typeof(FormTreeOrSampleTree));
             return new Guid(rut.GetValueByName("ReferenceUnitTreeGUID"));
         }
 
