@@ -530,14 +530,13 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 		}
 		private void ClickedLeft_Event(string numericValue, string valueDescription)
 		{
-			// A left choice shows the value's description, while a right choice shows the raw
-			// value. Both store the raw value in the unit.
+			// Both choices show the value's description and store the raw value in the unit.
 			_arrayValues[3].Text = valueDescription;
 			_tu.SetValue(_validPos[_currentPos], numericValue);
 		}
 		private void ClickedRight_Event(string numericValue, string valueDescription)
 		{
-			_arrayValues[3].Text = numericValue;
+			_arrayValues[3].Text = valueDescription;
 			_tu.SetValue(_validPos[_currentPos], numericValue);
 		}
 		private void ClickedNumericValue_Event(string numericValue)
