@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -42,6 +43,36 @@ namespace Teldevex.Heureka.Mobile.Tests
             return seen;
         }
 
+        /// <summary>
+        /// Runs drive once form shows, on a timer of its own: a timer does not tick while its own
+        /// tick runs, so drive may open modal forms that the timer of Run answers.
+        /// </summary>
+        public static void Drive(Form form, Action drive)
+        {
+            Timer once = new Timer();
+            once.Interval = 100;
+            once.Tick += delegate
+            {
+                if (!form.Visible) return;
+                once.Dispose();
+                drive();
+            };
+            once.Start();
+        }
+
+        /// <summary>
+        /// Shows a shown form again modally, as the program shows it, and drives it; the modal
+        /// forms it opens go to answer. A modal form's Close only hides it, so its key handler may
+        /// go on after the close. drive must close form.
+        /// </summary>
+        public static List<Form> Modal(Form form, Action drive, Func<Form, DialogResult> answer)
+        {
+            form.Hide();
+            // Mono's ShowDialog disables every open form, this one too as it was shown before.
+            Drive(form, delegate { form.Enabled = true; drive(); });
+            return Run(delegate { form.ShowDialog(); }, answer);
+        }
+
         private static List<Form> OpenForms()
         {
             List<Form> forms = new List<Form>();
@@ -62,9 +93,10 @@ namespace Teldevex.Heureka.Mobile.Tests
             type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
         }
 
-        public static void Key(Form form, string handler, Keys key)
+        public static void Key(Form form, string handler, params Keys[] keys)
         {
-            Call(form, handler, form, new KeyEventArgs(key));
+            foreach (Keys key in keys)
+                Call(form, handler, form, new KeyEventArgs(key));
         }
 
         public static object Field(object target, string name)
@@ -72,6 +104,19 @@ namespace Teldevex.Heureka.Mobile.Tests
             Type t = target.GetType();
             while (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null) t = t.BaseType;
             return t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>
+        /// The text of row slot (0-6) of a form's ClickableLabel rows, e.g. "_arrayValues".
+        /// </summary>
+        public static string Row(Form form, string labels, int slot)
+        {
+            return ((ClickableLabel[])Field(form, labels))[slot].Text;
+        }
+
+        public static string Text(Form form, string control)
+        {
+            return ((Control)Field(form, control)).Text;
         }
 
         public static MouseEventArgs Click()
