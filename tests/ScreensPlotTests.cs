@@ -163,8 +163,6 @@ namespace Teldevex.Heureka.Mobile.Tests
             form.Show();
             // Rows: Plot no, T north, T east, GPS N, GPS E, Climate.
             Dialogs.Key(form, "FormReferenceUnit_KeyDown", Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Down);
-            // The panels open only when they already show (gaps/4 §1.7); the test shows it first.
-            ((Control)Dialogs.Field(form, "_InputPanelNumeric")).Visible = true;
             Dialogs.Key(form, "FormReferenceUnit_KeyDown", Keys.Return, Keys.D3);
             Dialogs.Call(form, "btnOk_MouseUp", form, Dialogs.Click());
             Assert.Equal("3", Dialogs.Row(form, "_arrayValues", 3));

@@ -29,15 +29,6 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Key(form, "FormTreatmentUnit_KeyDown", keys);
         }
 
-        /// <summary>
-        /// The panels open only when they already show (gaps/4 §1.7), so the test shows the panel
-        /// first; Return then brings it up for the current row.
-        /// </summary>
-        private static void OpenPanel(Form form, string panel)
-        {
-            ((Control)Dialogs.Field(form, panel)).Visible = true;
-            Press(form, Keys.Return);
-        }
 
         [Fact]
         public void Job3_the_list_shows_the_units_and_Return_opens_the_selected_one()
@@ -108,14 +99,14 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal(0.05, project.RndParams.P1);
             // Rows: Stand, Area, Rad tree, Rad pl, P1, P2, P3, Mat cl.
             Press(form, Keys.Down, Keys.Down, Keys.Down, Keys.Down);
-            OpenPanel(form, "_InputPanelNumeric");
+            Press(form, Keys.Return);
             Press(form, Keys.Back, Keys.Back, Keys.Back, Keys.Back, Keys.D0, Keys.OemPeriod, Keys.D2);
             Assert.Equal("0.2", Dialogs.Row(form, "_arrayValues", 3));
             Dialogs.Call(form, "btnOk_MouseUp", form, Dialogs.Click());
             Assert.False(((Control)Dialogs.Field(form, "_InputPanelNumeric")).Visible);
 
             Press(form, Keys.Down, Keys.Down, Keys.Down);
-            OpenPanel(form, "_InputPanelLeftRight");
+            Press(form, Keys.Return);
             Press(form, Keys.Right);
             Assert.Equal("S1", Dialogs.Row(form, "_arrayValues", 3));
             Press(form, Keys.Left, Keys.Left);
@@ -152,7 +143,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnit form = ShowUnit(project, 0);
             Press(form, Keys.Down, Keys.Down);
-            OpenPanel(form, "_InputPanelNumeric");
+            Press(form, Keys.Return);
             Press(form, Keys.Back, Keys.Back, Keys.D4, Keys.D0);
             // 40 lies outside 1-30: the row cannot be left by the keys.
             Press(form, Keys.Down);
