@@ -82,8 +82,8 @@ namespace Teldevex.Heureka.Mobile.Tests
             {
                 if (f is FormTree)
                 {
-                    // The draw needs a diameter. FormTree's pad never opens (meant), so the
-                    // diameter arrives through the handler the pad would call.
+                    // The draw needs a diameter; it arrives through the handler the number pad
+                    // calls.
                     Press(f, "FormTree_KeyDown", Keys.Down, Keys.Down);
                     Dialogs.Call(f, "ClickedNumericValue_Event", "250");
                     Dialogs.Key(f, "FormTree_KeyDown", Keys.Left);
