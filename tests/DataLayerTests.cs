@@ -56,7 +56,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.True(tree["TreeGUID"].Mandatory);
             Assert.False(tree["TreeGUID"].Visible);
             Assert.Equal(5, tree["Diameter"].ColumnOrder);
-            Assert.Equal("0", tree["Diameter"].DefaultValue);
+            Assert.Equal("0", tree["IsSampleTree"].DefaultValue);
             Assert.Equal("0-2000", tree["Diameter"].ValidValues);
             Assert.Equal(SqlCeDataType.nvarcharCE, tree["DateInsert"].DataType);
             Assert.Equal(SqlCeDataType.realCE, p.ReferenceAlphaDeltaDesc["Alpha"].DataType);
@@ -211,6 +211,7 @@ namespace Teldevex.Heureka.Mobile.Tests
                 plant.CreateNewPlantBi(rup, plants);
                 Set(plant, p.PlantBiDesc, "SpeciesCode", "30");
                 Set(plant, p.PlantBiDesc, "Stems", stems);
+                Set(plant, p.PlantBiDesc, "Height", "12");
                 plants.Add(plant);
             }
             new DBSqlCePlantBi(p).UpdateDatabase(plants, rup);
@@ -220,7 +221,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             new DBSqlCePlantBi(p).UpdateDatabase(plants, rup);
             List<PlantBi> back = read.GetAllBiPlants(rup);
             Assert.Single(back);
-            Assert.Equal(new[] { "2", "30", "5", "0" },
+            Assert.Equal(new[] { "2", "30", "5", "12" },
                 new[] { back[0].GetValueByName("PlantId"), back[0].GetValueByName("SpeciesCode"),
                     back[0].GetValueByName("Stems"), back[0].GetValueByName("Height") });
             p.Dispose();

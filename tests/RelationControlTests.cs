@@ -19,8 +19,7 @@ namespace Tests
             _project.TreatmentUnitDesc = Desc(Col("Checked"));
             _project.ReferenceUnitDesc = Desc(Col("PlotNr"), Col("Checked", "0|1"));
             _project.ReferenceUnitTreeDesc = Desc(Col("ImpedimentPercentage", "0-100"));
-            _project.ReferenceUnitPlantDesc = Desc(Col("ImpedimentPercentage", "0-100", true));
-            _project.ReferenceUnitPlantDesc["ImpedimentPercentage"].DefaultValue = "0";
+            _project.ReferenceUnitPlantDesc = Desc(Col("ImpedimentPercentage", "0-100"));
             _project.TreeDeadDesc = Desc(Col("TreeId", null, true), Col("SpeciesCode", "11|21"), Col("Diameter", "0-999"));
             _project.TreeDesc = Desc(Col("Distance"));
             _project.TreeSampleDesc = Desc(Col("TreeId"), Col("Checked"));
@@ -55,7 +54,6 @@ namespace Tests
         [InlineData("100", 3, "Error::No registrations if Impperc=100;")]
         [InlineData("100", 0, "")]
         [InlineData("50", 3, "")]
-        [InlineData(null, 3, "")]
         public void NoPlantsOnAPlotThatIsWhollyImpediment(string impProc, int plants, string expected)
         {
             ReferenceUnitPlant header = new ReferenceUnitPlant(_project);

@@ -17,7 +17,9 @@ namespace Teldevex.Heureka.Mobile.Tests
     {
         private static ReferenceUnitPlant PlantHeader(Project project, ReferenceUnit ru)
         {
-            return (ReferenceUnitPlant)ScreensTreeTests.Header(new FormReferenceUnitPlant(project, ru), "_referenceUnitPlant", typeof(FormMainOrBiPlant));
+            // Impediment 0 %, the fifth row.
+            return (ReferenceUnitPlant)ScreensTreeTests.Header(new FormReferenceUnitPlant(project, ru), "_referenceUnitPlant", typeof(FormMainOrBiPlant),
+                Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return, Keys.D0, Keys.Return);
         }
 
         private static Guid Key(ReferenceUnitPlant rup)
@@ -40,8 +42,9 @@ namespace Teldevex.Heureka.Mobile.Tests
             }, delegate(Form header)
             {
                 if (questions.Count > 0) return DialogResult.None;
-                // Regeneration type: the picker starts at Planted and steps on to Sown.
-                ScreensTreeTests.Press(header, "FormReferenceUnitPlant_KeyDown", Keys.Return, Keys.Right, Keys.Return);
+                // Regeneration type: the picker starts at Planted and steps on to Sown; impediment 0 %.
+                ScreensTreeTests.Press(header, "FormReferenceUnitPlant_KeyDown", Keys.Return, Keys.Right, Keys.Return,
+                    Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return, Keys.D0, Keys.Return);
                 foreach (DialogResult answer in new DialogResult[] { DialogResult.No, DialogResult.Yes })
                 {
                     stayed = header.Visible;
@@ -74,14 +77,14 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Run(delegate { Dialogs.Key(list, "FormPlantMainList_KeyDown", Keys.F1); }, delegate(Form f)
             {
                 // Larch of 15 dm; Right stores it and starts the next stem on its open species
-                // picker, which is closed before its height of 8 dm is typed.
+                // picker, which steps on to Dwarf Mountain Pine before its height of 8 dm is typed.
                 ScreensTreeTests.Press(f, "FormPlantMain_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Return, Keys.D1, Keys.D5, Keys.Return, Keys.Right,
-                    Keys.Return, Keys.Down, Keys.Return, Keys.D8, Keys.Return, Keys.Left);
+                    Keys.Right, Keys.Return, Keys.Down, Keys.Return, Keys.D8, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
             Assert.Equal("1 Larch 15 dm", ScreensTreeTests.LabelText(list, "_arrayOfLabels", 2));
-            Assert.Equal("2 Special 8 dm", ScreensTreeTests.LabelText(list, "_arrayOfLabels", 3));
+            Assert.Equal("2 Dwarf Mountain Pine 8 dm", ScreensTreeTests.LabelText(list, "_arrayOfLabels", 3));
             Dialogs.Run(delegate { Dialogs.Key(list, "FormPlantMainList_KeyDown", Keys.Left); }, delegate(Form f)
             {
                 info.Add(((Label)Dialogs.Field(f, "labelInfo")).Text + " " + ScreensTreeTests.LabelText(f, "_arrayValues", 3));

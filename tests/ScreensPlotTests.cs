@@ -210,6 +210,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Key(form, "FormReferenceUnitTree_KeyDown", Keys.Return, Keys.Right, Keys.Return,
                 Keys.Down, Keys.Return, Keys.D1, Keys.D2, Keys.Return);
             Assert.Equal(new string[] { "Uneven", "12" }, new string[] { Dialogs.Row(form, "_arrayValues", 2), Dialogs.Row(form, "_arrayValues", 3) });
+            Dialogs.Key(form, "FormReferenceUnitTree_KeyDown", Keys.Down, Keys.Down, Keys.Return, Keys.D0, Keys.Return);
 
             seen = Dialogs.Run(delegate { Dialogs.Key(form, "FormReferenceUnitTree_KeyDown", Keys.Right); },
                 delegate(Form f) { title = Dialogs.Text(f, "labelInfo"); return DialogResult.Cancel; });

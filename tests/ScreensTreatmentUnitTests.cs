@@ -175,5 +175,28 @@ namespace Teldevex.Heureka.Mobile.Tests
             plot.Dispose();
             project.Dispose();
         }
+
+        [Fact]
+        public void An_emptied_mandatory_value_is_missing_on_Left_and_Right_until_it_is_entered()
+        {
+            Project project = TestEnvironment.OpenInventory();
+            FormTreatmentUnit form = ShowUnit(project, 1);
+            // Area 8.2 is cleared on the number pad, which its OK button closes.
+            Press(form, Keys.Down, Keys.Return, Keys.Back, Keys.Back, Keys.Back);
+            Dialogs.Call(form, "btnOk_MouseUp", form, Dialogs.Click());
+            List<string> rows = new List<string>();
+            List<Form> seen = Dialogs.Run(delegate { Press(form, Keys.Left); Press(form, Keys.Right); },
+                delegate(Form f) { rows.Add(Dialogs.Row(f, "_arrayValues", 3)); return DialogResult.Cancel; });
+            Assert.All(seen, delegate(Form f) { Assert.IsType<FormControl>(f); });
+            Assert.Equal(new string[] { "Area ha: Value missing", "Area ha: Value missing" }, rows.ToArray());
+            Assert.True(form.Visible);
+
+            Press(form, Keys.Return, Keys.D9);
+            Dialogs.Call(form, "btnOk_MouseUp", form, Dialogs.Click());
+            Assert.Empty(Dialogs.Modal(form, delegate { Press(form, Keys.Left); }, delegate { return DialogResult.Cancel; }));
+            form.Dispose();
+            Assert.Equal("9", new DBSqlCeRead(project).GetAllTreatmentUnits()[1].GetValueByName("Area"));
+            project.Dispose();
+        }
     }
 }

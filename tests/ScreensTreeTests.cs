@@ -41,11 +41,13 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         /// <summary>
-        /// A plot header's row as its screen stores it when Right opens the menu below it.
+        /// A plot header's row as its screen stores it when Right opens the menu below it, after
+        /// the keys that fill in its mandatory values.
         /// </summary>
-        internal static TableBase Header(Form header, string row, Type menu)
+        internal static TableBase Header(Form header, string row, Type menu, params Keys[] keys)
         {
             header.Show();
+            Press(header, header.GetType().Name + "_KeyDown", keys);
             List<Form> seen = Dialogs.Run(delegate { Dialogs.Key(header, header.GetType().Name + "_KeyDown", Keys.Right); },
                 delegate { return DialogResult.Cancel; });
             Assert.IsType(menu, seen[0]);
@@ -56,7 +58,9 @@ namespace Teldevex.Heureka.Mobile.Tests
 
         private static Guid TreeHeader(Project project, ReferenceUnit ru)
         {
-            TableBase rut = Header(new FormReferenceUnitTree(project, ru), "_referenceUnitTree", typeof(FormTreeOrSampleTree));
+            // Impediment 0 %, the fourth row.
+            TableBase rut = Header(new FormReferenceUnitTree(project, ru), "_referenceUnitTree", typeof(FormTreeOrSampleTree),
+                Keys.Down, Keys.Down, Keys.Down, Keys.Return, Keys.D0, Keys.Return);
             return new Guid(rut.GetValueByName("ReferenceUnitTreeGUID"));
         }
 
@@ -76,17 +80,15 @@ namespace Teldevex.Heureka.Mobile.Tests
                 Press(list, "FormTreeList_KeyDown", Keys.F1);  // not drawn
                 Press(list, "FormTreeList_KeyDown", Keys.F2);  // removes tree 2
                 Press(list, "FormTreeList_KeyDown", Keys.F2);  // refuses the sample tree
-                Assert.Equal("1 Special 250 mm (S)", LabelText(list, "_arrayOfLabels", 3));
+                Assert.Equal("1 Larch 250 mm (S)", LabelText(list, "_arrayOfLabels", 3));
                 Press(list, "FormTreeList_KeyDown", Keys.Left);
             }, delegate(Form f)
             {
                 if (f is FormTree)
                 {
-                    // The draw needs a diameter; it arrives through the handler the number pad
-                    // calls.
-                    Press(f, "FormTree_KeyDown", Keys.Down, Keys.Down);
-                    Dialogs.Call(f, "ClickedNumericValue_Event", "250");
-                    Dialogs.Key(f, "FormTree_KeyDown", Keys.Left);
+                    // Larch of 250 mm; the draw reads the diameter.
+                    Press(f, "FormTree_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                        Keys.Down, Keys.Return, Keys.D2, Keys.D5, Keys.D0, Keys.Return, Keys.Left);
                     return DialogResult.None;
                 }
                 if (!(f is FormBasalArea)) messages.Add((string)Dialogs.Field(f, "msgbox_text"));
@@ -147,17 +149,22 @@ namespace Teldevex.Heureka.Mobile.Tests
                 Press(list, "FormTreeSampleList_KeyDown", Keys.F1, Keys.Left);
             }, delegate(Form f)
             {
-                Dialogs.Key(f, "FormTreeSample_KeyDown", Keys.Left);
+                // Larch of 250 mm, and its height of 180 dm eleven rows below the diameter.
+                Press(f, "FormTreeSample_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                    Keys.Down, Keys.Return, Keys.D2, Keys.D5, Keys.D0, Keys.Return);
+                for (int row = 0; row < 11; row++) Dialogs.Key(f, "FormTreeSample_KeyDown", Keys.Down);
+                Press(f, "FormTreeSample_KeyDown", Keys.Return, Keys.D1, Keys.D8, Keys.D0, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
             Assert.False(list.Visible);
             TreeSample sample = Assert.Single(new DBSqlCeRead(project).GetAllSampleTrees(rut));
             Assert.Equal("1", sample.GetValueByName("TreeId"));
             Assert.Equal("3", sample.GetValueByName("SCode"));
+            Assert.Equal("180", sample.GetValueByName("Height"));
 
             FormTreeSampleList again = new FormTreeSampleList(project, rut, "1");
             again.Show();
-            Assert.Equal("1 Special 0 mm (ÖH)", LabelText(again, "_arrayOfLabels", 3));
+            Assert.Equal("1 Larch 250 mm (ÖH)", LabelText(again, "_arrayOfLabels", 3));
             Dialogs.Run(delegate
             {
                 Press(again, "FormTreeSampleList_KeyDown", Keys.F2, Keys.Left);

@@ -497,12 +497,10 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 		}
 		private void OpenReferenceUnitList()
 		{
-			// Values are saved to the project and the database, and the sampling parameters are
-			// refreshed, before the check runs. This means the check and the plot list work from
-			// the values just edited.
-			SaveAreaToProject();
+			// Values are saved to the database before the check runs; the project's area, radii and
+			// sampling parameters are refreshed once the check passes, so the plot list works from
+			// the values just edited and an empty value is reported, not converted.
 			UpdateDatabase();
-			setSampleParams();
             FormControl formControl = new FormControl(_project);
 			Cursor.Current = Cursors.Default;
 			// A false result means the check found problems: the dialog is shown and the plot list
@@ -515,6 +513,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 			else
 			{
 				formControl.Dispose();
+				SaveAreaToProject();
+				setSampleParams();
 				Cursor.Current = Cursors.WaitCursor;
 				Dictionary<string, ColumnDesc>	dictDesc	= _project.TreatmentUnitDesc;
 				Guid tuGuid									= new Guid(_tu.GetValue(dictDesc["TreatmentUnitGUID"].ColumnOrder - 1));

@@ -307,8 +307,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
 
         /// <summary>
         /// A Mandatory column must hold a value, and a value must lie in the column's ValidValues
-        /// (the rule that paints a value red on the screens). An empty value passes when it is not
-        /// mandatory or when the column has a DefaultValue, which the writers store in its place.
+        /// (the rule that paints a value red on the screens). An empty value that is not mandatory
+        /// passes.
         /// </summary>
         private static void checkColumns<T>(MessageHandler mh, List<T> row) where T : ColumnValue
         {
@@ -316,7 +316,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
             {
                 if (cv.Value == null || cv.Value.Trim().Length == 0)
                 {
-                    if (cv.Description.Mandatory && String.IsNullOrEmpty(cv.DefaultValue))
+                    if (cv.Description.Mandatory)
                         mh.AddError("Value missing", cv.ShortName);
                 }
                 else if (!Validation.IsInRange(cv.Value, cv.ValidValues, cv.AllowNULL, cv.DataType))
