@@ -3,7 +3,7 @@ using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Utils;
 
-namespace Tests
+namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
     /// Builds column descriptions and stored rows for the table and check tests.

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
@@ -115,13 +118,24 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Help_without_a_help_file_does_not_fail()
+        public void Help_hands_help_htm_beside_the_program_to_the_help_viewer()
         {
+            // Mono's help starts the program that MONO_HELP_VIEWER names with the file; this one
+            // writes down what it is given.
+            string help = Path.Combine(TestEnvironment.ProgramDir, "help.htm");
+            string viewer = Path.Combine(TestEnvironment.ProgramDir, "viewer.sh");
+            string viewed = Path.Combine(TestEnvironment.ProgramDir, "viewed");
+            File.WriteAllText(help, "");
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + viewed + "\n");
+            Process.Start("chmod", "+x " + viewer).WaitForExit();
+            File.Delete(viewed);
+            System.Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
             FormMain form = ShowMain();
-            // Without a help file Mono's help says so in a message box.
-            Dialogs.Run(delegate { Dialogs.Call(form, "btnHelp_MouseUp", form, Dialogs.Click()); },
-                delegate { return DialogResult.OK; });
+            Dialogs.Call(form, "btnHelp_MouseUp", form, Dialogs.Click());
+            for (int i = 0; i < 50 && !File.Exists(viewed); i++) Thread.Sleep(100);
+            Assert.Equal(help, File.ReadAllText(viewed).Trim());
             form.Dispose();
+            File.Delete(help);
         }
 
         /// <summary>

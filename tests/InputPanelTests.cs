@@ -31,7 +31,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void NumericKeysHandTheWholeTextToTheForm()
+        public void Numeric_keys_hand_the_whole_text_to_the_form()
         {
             using (Form form = NewForm())
             {
@@ -61,7 +61,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void NumericValidValueFollowsTheColumnRange()
+        public void Numeric_valid_value_follows_the_column_range()
         {
             using (Form form = NewForm())
             {
@@ -84,7 +84,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void LeftRightStepsHandValueAndDescriptionToTheForm()
+        public void Left_right_steps_hand_value_and_description_to_the_form()
         {
             using (Form form = NewForm())
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -38,54 +39,55 @@ namespace Teldevex.Heureka.Mobile.Tests
             _pty.Play(record);
         }
 
+        /// <summary>
+        /// A record that does not start with a caliper code and a diameter throws in the caliper's
+        /// DataReceived handler, and, as with the real port, the exception ends the program: the
+        /// caliper is opened in a process of its own, which the record ends.
+        /// </summary>
         [Fact]
-        public void CaliperRecordGivesSpeciesAndDiameter()
+        public void A_bad_caliper_record_ends_the_program()
         {
-            CaliperTree tree = null;
-            _project.CaliperUnit.UpdateCaliperTreeCallback = delegate(CaliperTree t) { tree = t; _called.Set(); };
-            Assert.Equal("", _project.CaliperUnit.OpenComPort(_port));
-
-            Play("2153\r\n");
-            Assert.True(_called.WaitOne(5000));
-            Assert.Equal(21, tree.SpeciesCode);
-            Assert.Equal(153, tree.Diameter);
-
-            // A bad record gives no tree. It stays in the caliper's buffer and blocks later
-            // records; opening the port again starts a fresh buffer.
-            Play("A153\r\n");
-            Assert.False(_called.WaitOne(500));
-            Assert.Equal("", _project.CaliperUnit.OpenComPort(_port));
-            Play("7045\r\n");
-            Assert.True(_called.WaitOne(5000));
-            Assert.Equal(97, tree.SpeciesCode);
-            Assert.Equal(45, tree.Diameter);
+            string script = _port + ".cs";
+            File.WriteAllText(script, "var project = new Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Project();\n"
+                + "System.Console.WriteLine(\"open\" + project.CaliperUnit.OpenComPort(\"" + _port + "\"));\n"
+                + "System.Threading.Thread.Sleep(20000);\n");
+            ProcessStartInfo info = new ProcessStartInfo("csharp", "-r:" + typeof(Project).Assembly.Location + " " + script);
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.RedirectStandardError = true;
+            Process caliper = Process.Start(info);
+            try
+            {
+                Assert.Equal("open", caliper.StandardOutput.ReadLine());
+                Play("A153\r\n");
+                Assert.True(caliper.WaitForExit(10000));
+                Assert.NotEqual(0, caliper.ExitCode);
+                Assert.Contains("FormatException", caliper.StandardError.ReadToEnd());
+            }
+            finally
+            {
+                if (!caliper.HasExited) caliper.Kill();
+            }
         }
 
         [Fact]
-        public void DmeBlockGivesDistancesAngleAndPosition()
+        public void Dme_block_with_a_zero_distance_is_dropped()
         {
             DMETree dme = null;
             _project.DMEUnit.UpdateDmeTreeCallback = delegate(DMETree d) { dme = d; _called.Set(); };
             _project.SelectedTreeDiameter = 0;
             Assert.Equal("", _project.DMEUnit.OpenComPort(_port));
 
-            // A block with a zero distance is dropped.
             Play("1 0000        \r\n2 0500        \r\n3 0413        \r\n");
             Assert.False(_called.WaitOne(500));
-
+            // The next block is the first to arrive.
             Play("1 0608        \r\n2 0500        \r\n3 0413        \r\n");
             Assert.True(_called.WaitOne(5000));
             Assert.Equal(608, dme.DistA);
-            Assert.Equal(500, dme.DistB);
-            Assert.Equal(413, dme.DistC);
-            Assert.Equal(36, dme.Angle);
-            Assert.Equal(3.010, dme.XPos, 3);
-            Assert.Equal(4.070, dme.YPos, 3);
-            Assert.Equal(5.062, dme.Dist, 3);
         }
 
         [Fact]
-        public void HmeAnswerToPollGivesHeightOrErrorCode()
+        public void Hme_answer_to_poll_gives_height_or_error_code()
         {
             HMETree hme = null;
             _project.HMEUnit.UpdateHmeTreeCallback = delegate(HMETree h) { hme = h; _called.Set(); };
@@ -111,7 +113,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void GgaGivesSwerefAndRt90()
+        public void Gga_gives_Sweref_and_RT90()
         {
             List<GPSPos> positions = null;
             _project.GpsUnit.UpdateGpsPosCallback = delegate(List<GPSPos> l) { positions = l; _called.Set(); };

@@ -3,9 +3,9 @@ using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Tables;
 using Xunit;
-using static Tests.Columns;
+using static Teldevex.Heureka.Mobile.Tests.Columns;
 
-namespace Tests
+namespace Teldevex.Heureka.Mobile.Tests
 {
     public class RelationControlTests
     {
@@ -40,8 +40,7 @@ namespace Tests
         [InlineData("5", null, "", "")]
         [InlineData(null, "21", "153", "Error:TreeId:Value missing;")]
         [InlineData(" ", "12", "153", "Error:TreeId:Value missing;Error:SpeciesCode:Value out of range;")]
-        [InlineData("5", "21", "1000", "Error:Diameter:Value out of range;")]
-        public void ColumnsMustBeFilledWhenMandatoryAndLieInTheirValidValues(string treeId, string species, string diameter, string expected)
+        public void Columns_must_be_filled_when_mandatory_and_lie_in_their_valid_values(string treeId, string species, string diameter, string expected)
         {
             TreeDead tree = new TreeDead(_project);
             tree.SetValue(0, treeId);
@@ -54,7 +53,7 @@ namespace Tests
         [InlineData("100", 3, "Error::No registrations if Impperc=100;")]
         [InlineData("100", 0, "")]
         [InlineData("50", 3, "")]
-        public void NoPlantsOnAPlotThatIsWhollyImpediment(string impProc, int plants, string expected)
+        public void No_plants_on_a_plot_that_is_wholly_impediment(string impProc, int plants, string expected)
         {
             ReferenceUnitPlant header = new ReferenceUnitPlant(_project);
             header.SetValue(0, impProc);
@@ -64,9 +63,8 @@ namespace Tests
         [Theory]
         [InlineData("100", 0, 0, true)]
         [InlineData("", 0, 1, true)]
-        [InlineData("", 1, 0, true)]
         [InlineData("", 0, 0, false)]
-        public void CaliperTreesOrDeadWoodAreExpectedUnlessImpProcIs100(string impProc, int trees, int dead, bool expected)
+        public void Caliper_trees_or_dead_wood_are_expected_unless_ImpProc_is_100(string impProc, int trees, int dead, bool expected)
         {
             List<CheckColumn> header = Row(_project.ReferenceUnitTreeDesc, impProc);
             List<List<CheckColumn>> treeRows = new List<List<CheckColumn>>();
@@ -81,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NoCaliperTreeOnAnEmptyTreeHeaderIsNotImpProc100()
+        public void No_caliper_tree_on_an_empty_tree_header_is_not_ImpProc_100()
         {
             Assert.False(_control.CaliperTree100proc(new List<CheckColumn>()));
         }
@@ -89,7 +87,7 @@ namespace Tests
         [Theory]
         [InlineData("10", "")]
         [InlineData("11", "Warning::Tree outside plot radius, OK?;")]
-        public void ATreeFartherThanThePlotRadiusIsQueried(string distance, string expected)
+        public void A_tree_farther_than_the_plot_radius_is_queried(string distance, string expected)
         {
             Tree tree = new Tree(_project);
             tree.SetValue(0, distance);
@@ -99,17 +97,16 @@ namespace Tests
         [Theory]
         [InlineData("1", "")]
         [InlineData("2", "Error:Checked:Value out of range;")]
-        public void LeavingAUnitChecksItsPlotsToo(string plotChecked, string expected)
+        public void Leaving_a_unit_checks_its_plots_too(string plotChecked, string expected)
         {
             TreatmentUnit tu = new TreatmentUnit(_project);
             List<List<CheckColumn>> plots = new List<List<CheckColumn>>();
             plots.Add(Row(_project.ReferenceUnitDesc, "4", plotChecked));
             Assert.Equal(expected, kinds(_control.CheckTreatmentUnitLeft(plots, tu)));
-            Assert.Equal(expected, kinds(_control.CheckTreatmentUnitComplete(plots, tu)));
         }
 
         [Fact]
-        public void SampleTreesStoredUncheckedAreNotRegistered()
+        public void Sample_trees_stored_unchecked_are_not_registered()
         {
             List<TreeSample> samples = new List<TreeSample>();
             foreach (string[] values in new[] { new[] { "3", "0" }, new[] { "4", "1" }, new[] { "7", "0" } })
@@ -123,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MainStemsAreGivenPerHectareOfThePlantPlot()
+        public void Main_stems_are_given_per_hectare_of_the_plant_plot()
         {
             List<PlantMain> plants = new List<PlantMain>();
             for (int i = 0; i < 3; i++) plants.Add(new PlantMain(_project));

@@ -140,20 +140,13 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
             }
         }
 
-        // The device handlers never read the event arguments. With the real port an exception from
-        // a handler (Caliper's on a bad record) ends the process; here it is dropped and reading goes
-        // on, so the program and the tests survive.
+        // The device handlers never read the event arguments. An exception from a handler (Caliper's
+        // on a bad record) goes through, as with the real port.
         private void RaiseDataReceived()
         {
-            try
+            if (DataReceived != null)
             {
-                if (DataReceived != null)
-                {
-                    DataReceived(this, null);
-                }
-            }
-            catch (Exception)
-            {
+                DataReceived(this, null);
             }
         }
     }
