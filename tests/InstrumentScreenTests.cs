@@ -110,7 +110,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             FormTreeList form = TreeListWith("2153\r\n", ruTree, out trees);
             _caliper.Play("7045\r\n");
             WaitFor(delegate { return trees.Count == 2; });
-            Assert.Equal("2 Other broadl. 45 mm", ((ClickableLabel[])Dialogs.Field(form, "_arrayOfLabels"))[3].Text);
+            Assert.Equal("2 Other broadl. 45 mm", Dialogs.Row(form, "_arrayOfLabels", 3));
             CloseTreeList(form);
 
             List<Tree> saved = new DBSqlCeRead(_project).GetAllTrees(ruTree);

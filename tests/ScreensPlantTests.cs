@@ -38,12 +38,12 @@ namespace Teldevex.Heureka.Mobile.Tests
             bool stayed = false;
             List<Form> seen = Dialogs.Run(delegate
             {
-                ScreensTreeTests.Press(menu, "FormPlantTreeDead_KeyDown", Keys.Down, Keys.Right);
+                Dialogs.Key(menu, "FormPlantTreeDead_KeyDown", Keys.Down, Keys.Right);
             }, delegate(Form header)
             {
                 if (questions.Count > 0) return DialogResult.None;
                 // Regeneration type: the picker starts at Planted and steps on to Sown; impediment 0 %.
-                ScreensTreeTests.Press(header, "FormReferenceUnitPlant_KeyDown", Keys.Return, Keys.Right, Keys.Return,
+                Dialogs.Key(header, "FormReferenceUnitPlant_KeyDown", Keys.Return, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Down, Keys.Down, Keys.Down, Keys.Return, Keys.D0, Keys.Return);
                 foreach (DialogResult answer in new DialogResult[] { DialogResult.No, DialogResult.Yes })
                 {
@@ -78,16 +78,16 @@ namespace Teldevex.Heureka.Mobile.Tests
             {
                 // Larch of 15 dm; Right stores it and starts the next stem on its open species
                 // picker, which steps on to Dwarf Mountain Pine before its height of 8 dm is typed.
-                ScreensTreeTests.Press(f, "FormPlantMain_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                Dialogs.Key(f, "FormPlantMain_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Return, Keys.D1, Keys.D5, Keys.Return, Keys.Right,
                     Keys.Right, Keys.Return, Keys.Down, Keys.Return, Keys.D8, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
-            Assert.Equal("1 Larch 15 dm", ScreensTreeTests.LabelText(list, "_arrayOfLabels", 2));
-            Assert.Equal("2 Dwarf Mountain Pine 8 dm", ScreensTreeTests.LabelText(list, "_arrayOfLabels", 3));
+            Assert.Equal("1 Larch 15 dm", Dialogs.Row(list, "_arrayOfLabels", 2));
+            Assert.Equal("2 Dwarf Mountain Pine 8 dm", Dialogs.Row(list, "_arrayOfLabels", 3));
             Dialogs.Run(delegate { Dialogs.Key(list, "FormPlantMainList_KeyDown", Keys.Left); }, delegate(Form f)
             {
-                info.Add(((Label)Dialogs.Field(f, "labelInfo")).Text + " " + ScreensTreeTests.LabelText(f, "_arrayValues", 3));
+                info.Add(((Label)Dialogs.Field(f, "labelInfo")).Text + " " + Dialogs.Row(f, "_arrayValues", 3));
                 return DialogResult.OK;
             });
             // Two stems on a plot of radius 3 m.
@@ -112,7 +112,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Run(delegate { Dialogs.Key(list, "FormPlantBiList_KeyDown", Keys.F1); }, delegate(Form f)
             {
                 // Dwarf Mountain Pine, 4 dm, 3 stems.
-                ScreensTreeTests.Press(f, "FormPlantBi_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Return,
+                Dialogs.Key(f, "FormPlantBi_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Return, Keys.D4, Keys.Return, Keys.Down, Keys.Return, Keys.D3, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
@@ -124,7 +124,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal("3", group.GetValueByName("Stems"));
             FormPlantBiList again = new FormPlantBiList(project, Key(rup), "1");
             again.Show();
-            Assert.Equal("1 Dwarf Mountain Pine 4 dm (3)", ScreensTreeTests.LabelText(again, "_arrayOfLabels", 3));
+            Assert.Equal("1 Dwarf Mountain Pine 4 dm (3)", Dialogs.Row(again, "_arrayOfLabels", 3));
             again.Dispose();
             project.Dispose();
         }
@@ -138,11 +138,11 @@ namespace Teldevex.Heureka.Mobile.Tests
             menu.Show();
             List<Form> seen = Dialogs.Run(delegate
             {
-                ScreensTreeTests.Press(menu, "FormPlantTreeDead_KeyDown", Keys.Down, Keys.Down, Keys.Right);
+                Dialogs.Key(menu, "FormPlantTreeDead_KeyDown", Keys.Down, Keys.Down, Keys.Right);
             }, delegate(Form f)
             {
                 // Peat: No steps on to Yes; lateral water 2 is typed.
-                ScreensTreeTests.Press(f, "FormReferenceUnitSiteData_KeyDown", Keys.Return, Keys.Right, Keys.Return,
+                Dialogs.Key(f, "FormReferenceUnitSiteData_KeyDown", Keys.Return, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Down, Keys.Return, Keys.D2, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
@@ -153,7 +153,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal("2", site.GetValueByName("LaterW"));
             FormReferenceUnitSiteData again = new FormReferenceUnitSiteData(project, ru);
             again.Show();
-            Assert.Equal("Yes", ScreensTreeTests.LabelText(again, "_arrayValues", 3));
+            Assert.Equal("Yes", Dialogs.Row(again, "_arrayValues", 3));
             again.Dispose();
             menu.Dispose();
             project.Dispose();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
-using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Tables;
 using Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory;
 using Xunit;
@@ -30,16 +29,6 @@ namespace Teldevex.Heureka.Mobile.Tests
             return new DBSqlCeRead(project).GetAllReferenceUnits(new Guid("a0000000-0000-4000-8000-000000000001"))[0];
         }
 
-        internal static void Press(Form form, string handler, params Keys[] keys)
-        {
-            foreach (Keys key in keys) Dialogs.Key(form, handler, key);
-        }
-
-        internal static string LabelText(Form form, string labels, int row)
-        {
-            return ((ClickableLabel[])Dialogs.Field(form, labels))[row].Text;
-        }
-
         /// <summary>
         /// A plot header's row as its screen stores it when Right opens the menu below it, after
         /// the keys that fill in its mandatory values.
@@ -47,7 +36,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         internal static TableBase Header(Form header, string row, Type menu, params Keys[] keys)
         {
             header.Show();
-            Press(header, header.GetType().Name + "_KeyDown", keys);
+            Dialogs.Key(header, header.GetType().Name + "_KeyDown", keys);
             List<Form> seen = Dialogs.Run(delegate { Dialogs.Key(header, header.GetType().Name + "_KeyDown", Keys.Right); },
                 delegate { return DialogResult.Cancel; });
             Assert.IsType(menu, seen[0]);
@@ -75,19 +64,19 @@ namespace Teldevex.Heureka.Mobile.Tests
             List<string> messages = new List<string>();
             List<Form> seen = Dialogs.Run(delegate
             {
-                Press(list, "FormTreeList_KeyDown", Keys.F1);  // drawn
+                Dialogs.Key(list, "FormTreeList_KeyDown", Keys.F1);  // drawn
                 project.RndParams.P1 = 0;
-                Press(list, "FormTreeList_KeyDown", Keys.F1);  // not drawn
-                Press(list, "FormTreeList_KeyDown", Keys.F2);  // removes tree 2
-                Press(list, "FormTreeList_KeyDown", Keys.F2);  // refuses the sample tree
-                Assert.Equal("1 Larch 250 mm (S)", LabelText(list, "_arrayOfLabels", 3));
-                Press(list, "FormTreeList_KeyDown", Keys.Left);
+                Dialogs.Key(list, "FormTreeList_KeyDown", Keys.F1);  // not drawn
+                Dialogs.Key(list, "FormTreeList_KeyDown", Keys.F2);  // removes tree 2
+                Dialogs.Key(list, "FormTreeList_KeyDown", Keys.F2);  // refuses the sample tree
+                Assert.Equal("1 Larch 250 mm (S)", Dialogs.Row(list, "_arrayOfLabels", 3));
+                Dialogs.Key(list, "FormTreeList_KeyDown", Keys.Left);
             }, delegate(Form f)
             {
                 if (f is FormTree)
                 {
                     // Larch of 250 mm; the draw reads the diameter.
-                    Press(f, "FormTree_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                    Dialogs.Key(f, "FormTree_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
                         Keys.Down, Keys.Return, Keys.D2, Keys.D5, Keys.D0, Keys.Return, Keys.Left);
                     return DialogResult.None;
                 }
@@ -128,7 +117,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Run(delegate { Dialogs.Key(list, "FormTreeList_KeyDown", Keys.Left); }, delegate(Form f)
             {
                 for (int row = 3; row < 5; row++)
-                    rows.Add(LabelText(f, "_arrayDesc", row) + " " + LabelText(f, "_arrayValues", row));
+                    rows.Add(Dialogs.Row(f, "_arrayDesc", row) + " " + Dialogs.Row(f, "_arrayValues", row));
                 return DialogResult.OK;
             });
             // A tree of 200 mm on a plot of radius 10 m is 1 m2/ha.
@@ -146,14 +135,14 @@ namespace Teldevex.Heureka.Mobile.Tests
             list.Show();
             Dialogs.Run(delegate
             {
-                Press(list, "FormTreeSampleList_KeyDown", Keys.F1, Keys.Left);
+                Dialogs.Key(list, "FormTreeSampleList_KeyDown", Keys.F1, Keys.Left);
             }, delegate(Form f)
             {
                 // Larch of 250 mm, and its height of 180 dm eleven rows below the diameter.
-                Press(f, "FormTreeSample_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                Dialogs.Key(f, "FormTreeSample_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Return, Keys.D2, Keys.D5, Keys.D0, Keys.Return);
                 for (int row = 0; row < 11; row++) Dialogs.Key(f, "FormTreeSample_KeyDown", Keys.Down);
-                Press(f, "FormTreeSample_KeyDown", Keys.Return, Keys.D1, Keys.D8, Keys.D0, Keys.Return, Keys.Left);
+                Dialogs.Key(f, "FormTreeSample_KeyDown", Keys.Return, Keys.D1, Keys.D8, Keys.D0, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
             Assert.False(list.Visible);
@@ -164,10 +153,10 @@ namespace Teldevex.Heureka.Mobile.Tests
 
             FormTreeSampleList again = new FormTreeSampleList(project, rut, "1");
             again.Show();
-            Assert.Equal("1 Larch 250 mm (ÖH)", LabelText(again, "_arrayOfLabels", 3));
+            Assert.Equal("1 Larch 250 mm (ÖH)", Dialogs.Row(again, "_arrayOfLabels", 3));
             Dialogs.Run(delegate
             {
-                Press(again, "FormTreeSampleList_KeyDown", Keys.F2, Keys.Left);
+                Dialogs.Key(again, "FormTreeSampleList_KeyDown", Keys.F2, Keys.Left);
             }, delegate { return DialogResult.Yes; });
             Assert.Empty(new DBSqlCeRead(project).GetAllSampleTrees(rut));
             project.Dispose();
@@ -183,11 +172,11 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Run(delegate { Dialogs.Key(list, "FormDeadTreeList_KeyDown", Keys.F1); }, delegate(Form f)
             {
                 // The species picker starts at Pine and steps on to Larch; the diameter is typed.
-                Press(f, "FormDeadTree_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
+                Dialogs.Key(f, "FormDeadTree_KeyDown", Keys.Down, Keys.Return, Keys.Right, Keys.Right, Keys.Return,
                     Keys.Down, Keys.Return, Keys.D2, Keys.D5, Keys.D0, Keys.Return, Keys.Left);
                 return DialogResult.None;
             });
-            Assert.Equal("1 Larch 250 mm", LabelText(list, "_arrayOfLabels", 3));
+            Assert.Equal("1 Larch 250 mm", Dialogs.Row(list, "_arrayOfLabels", 3));
             Dialogs.Key(list, "FormDeadTreeList_KeyDown", Keys.Left);
 
             TreeDead dead = Assert.Single(new DBSqlCeRead(project).GetAllDeadTrees(new Guid(ru.GetValueByName("ReferenceUnitGUID"))));
@@ -195,7 +184,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal("250", dead.GetValueByName("Diameter"));
             FormDeadTreeList again = new FormDeadTreeList(project, ru);
             again.Show();
-            Assert.Equal("1 Larch 250 mm", LabelText(again, "_arrayOfLabels", 3));
+            Assert.Equal("1 Larch 250 mm", Dialogs.Row(again, "_arrayOfLabels", 3));
             again.Dispose();
             project.Dispose();
         }

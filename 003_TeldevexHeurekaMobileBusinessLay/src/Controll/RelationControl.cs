@@ -90,8 +90,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
             checkSampleTrees(mh, sampleTrees);
             checkRows(mh, mainPlants);
             checkRows(mh, biPlants);
-            checkTreeRegistrations(mh, ruTree, deadTrees.Count + trees.Count + sampleTrees.Count);
-            checkPlantRegistrations(mh, ruPlant, mainPlants.Count + biPlants.Count);
+            checkRegistrations(mh, ruTree, deadTrees.Count + trees.Count + sampleTrees.Count);
+            checkRegistrations(mh, ruPlant, mainPlants.Count + biPlants.Count);
             if (!CaliperTreeOrDeadTreeIsRegistered(ruList, ruTree, deadTrees, trees, sampleTrees))
             {
                 mh.AddWarning("No caliper trees or dead wood registred, OK?");
@@ -133,7 +133,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
         {
             MessageHandler mh = new MessageHandler();
             checkColumns(mh, ruTree.Items);
-            checkTreeRegistrations(mh, ruTree.Items, deadTrees.Count + trees.Count + sampleTrees.Count);
+            checkRegistrations(mh, ruTree.Items, deadTrees.Count + trees.Count + sampleTrees.Count);
             return mh.AllMessages;
         }
 
@@ -227,17 +227,6 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
             }
         }
 
-        /// <summary>
-        /// The tree form refuses to open on a plot whose tree header says ImpProc 100.
-        /// </summary>
-        private static void checkTreeRegistrations<T>(MessageHandler mh, List<T> ruTree, int numberOfTrees) where T : ColumnValue
-        {
-            if (numberOfTrees > 0 && impProc100(ruTree))
-            {
-                mh.AddError(NoRegistrationsImpProc100);
-            }
-        }
-
         #endregion
 
         #region plants
@@ -258,7 +247,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
         {
             MessageHandler mh = new MessageHandler();
             checkColumns(mh, ruPlant.Items);
-            checkPlantRegistrations(mh, ruPlant.Items, numberOfPlants);
+            checkRegistrations(mh, ruPlant.Items, numberOfPlants);
             return mh.AllMessages;
         }
 
@@ -280,7 +269,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
         public List<CheckColumn> CheckNumerOfMainPlants(List<PlantMain> mainPlants, ReferenceUnitPlant ruPlant)
         {
             MessageHandler mh = new MessageHandler();
-            checkPlantRegistrations(mh, ruPlant.Items, mainPlants.Count);
+            checkRegistrations(mh, ruPlant.Items, mainPlants.Count);
             if (_project.PlotRadiusPlant > 0)
             {
                 // The plot radius is in metres, and a hectare is 10000 m2.
@@ -288,17 +277,6 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
                 mh.AddInformation(Convert.ToString(Math.Round(perHectare)));
             }
             return mh.AllMessages;
-        }
-
-        /// <summary>
-        /// The plant form refuses registrations on a plot whose plant header says ImpProc 100.
-        /// </summary>
-        private static void checkPlantRegistrations<T>(MessageHandler mh, List<T> ruPlant, int numberOfPlants) where T : ColumnValue
-        {
-            if (numberOfPlants > 0 && impProc100(ruPlant))
-            {
-                mh.AddError(NoRegistrationsImpProc100);
-            }
         }
 
         #endregion
@@ -341,6 +319,18 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Controll
             foreach (List<CheckColumn> row in rows)
             {
                 checkColumns(mh, row);
+            }
+        }
+
+        /// <summary>
+        /// No trees or plants on a plot whose tree or plant header says ImpProc 100: the header
+        /// forms refuse such registrations.
+        /// </summary>
+        private static void checkRegistrations<T>(MessageHandler mh, List<T> header, int numberOfRegistrations) where T : ColumnValue
+        {
+            if (numberOfRegistrations > 0 && impProc100(header))
+            {
+                mh.AddError(NoRegistrationsImpProc100);
             }
         }
 
