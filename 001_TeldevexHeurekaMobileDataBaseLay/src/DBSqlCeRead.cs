@@ -234,7 +234,10 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
                 
             if(desc.DataType == SqlCeDataType.datetimeCE)
             {
-                value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                if (!string.IsNullOrEmpty(value))
+                {
+                    value = Convert.ToDateTime(value).ToString("yyyy-MM-dd HH:mm:ss");
+                }
             }
             // The column name is compared upper-cased, so any casing of SplitId matches. An empty
             // SplitId becomes "0" before the default check, so a configured default never reaches
@@ -407,12 +410,12 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
             .Append(whereClause)
             .Append("   UNION ")
             .Append(commonSelect)
-            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitPlantGuid = ReferenceUnit.ReferenceUnitGuid ")
+            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitGuid = ReferenceUnit.ReferenceUnitGuid ")
             .Append(" INNER JOIN PlantMain on PlantMain.ReferenceUnitPlantGuid = ReferenceUnitPlant.ReferenceUnitPlantGuid ")
             .Append(whereClause)
             .Append("   UNION ")
             .Append(commonSelect)
-            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitPlantGuid = ReferenceUnit.ReferenceUnitGuid ")
+            .Append(" INNER JOIN ReferenceUnitPlant on ReferenceUnitPlant.ReferenceUnitGuid = ReferenceUnit.ReferenceUnitGuid ")
             .Append(" INNER JOIN PlantBi on PlantBi.ReferenceUnitPlantGuid = ReferenceUnitPlant.ReferenceUnitPlantGuid ")
             .Append(whereClause);
 
@@ -519,7 +522,7 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
             // Each branch returns exactly one count row, which is 0 when nothing matches. The loop
             // adds together the rows it receives.
             sqlBiPlants.Append(" SELECT COUNT(ReferenceUnitPlantGUID) AS NumberOfPlants FROM PlantBi WHERE ReferenceUnitPlantGUID = '{" + ruPlantGUID.ToString() + "}'");
-            sqlBiPlants.Append(" UNION ");
+            sqlBiPlants.Append(" UNION ALL ");
             sqlBiPlants.Append(" SELECT COUNT(ReferenceUnitPlantGUID) AS NumberOfPlants FROM PlantMain WHERE ReferenceUnitPlantGUID = '{" + ruPlantGUID.ToString() + "}'");
             
             SqlCeConnection conn = Connection();
