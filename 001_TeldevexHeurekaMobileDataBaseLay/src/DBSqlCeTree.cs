@@ -187,16 +187,16 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
                     listOfColumns = new List<DBColumn>();
                     column = new DBColumn();
                     column.ColumnName = "TreeSampleGUID";
-                    column.ColumnValue = "'{" + treeItem.GetValue(treeSample["TreeSampleGUID"].ColumnOrder - 1) + "}'";
-                    column.IdGUID = new Guid(treeItem.GetValue(treeSample["TreeSampleGUID"].ColumnOrder - 1));
+                    column.ColumnValue = "'{" + treeItem.GetValue(_tree["TreeGUID"].ColumnOrder - 1) + "}'";
+                    column.IdGUID = new Guid(treeItem.GetValue(_tree["TreeGUID"].ColumnOrder - 1));
                     listOfColumns.Add(column);
 
                     Dictionary<string, string> dictColumnWhere = new Dictionary<string, string>();
                     dictColumnWhere.Add("TreeGUID", "TreeGUID");
                     column = new DBColumn();
                     column.ColumnName = "ReferenceUnitTreeGUID";
-                    column.ColumnValue = "'{" + treeItem.GetValue(treeSample["ReferenceUnitTreeGUID"].ColumnOrder - 1) + "}'";
-                    column.IdGUID = new Guid(treeItem.GetValue(treeSample["ReferenceUnitTreeGUID"].ColumnOrder - 1));
+                    column.ColumnValue = "'{" + treeItem.GetValue(_tree["ReferenceUnitTreeGUID"].ColumnOrder - 1) + "}'";
+                    column.IdGUID = new Guid(treeItem.GetValue(_tree["ReferenceUnitTreeGUID"].ColumnOrder - 1));
                     listOfColumns.Add(column);
                     dictColumnWhere.Add("ReferenceUnitTreeGUID", "ReferenceUnitTreeGUID");
 
