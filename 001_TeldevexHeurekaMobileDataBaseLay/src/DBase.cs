@@ -97,8 +97,10 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory
                         break;
 
                     case SqlCeDataType.nvarcharCE:
-                        if (value.IndexOf("'") < 0)
-                            value = "'" + value + "'";
+                        // buildInsert and buildUpdate format the callers' formatted values again,
+                        // so a value that is already a quoted literal stays as it is.
+                        if (!(value.Length > 1 && value.StartsWith("'") && value.EndsWith("'")))
+                            value = "'" + value.Replace("'", "''") + "'";
                         break;
 
                     case SqlCeDataType.uniqueidentifierCE:
