@@ -38,10 +38,14 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory.Read
                 objColumnDesc.ColumnName = resultSetFromDatabase.GetString(0);
                 objColumnDesc.ColumnOrder = resultSetFromDatabase.GetInt32(1);
                 objColumnDesc.DataType = ConvertSqlType(resultSetFromDatabase.GetString(2));
-                objColumnDesc.DataLength = resultSetFromDatabase.GetInt32(3);
-                objColumnDesc.NumberOfDecimals = resultSetFromDatabase.GetInt32(4);
-                objColumnDesc.ValidValues = resultSetFromDatabase.GetString(5);
-                objColumnDesc.ValidValuesDesc = resultSetFromDatabase.GetString(6);
+                if (!resultSetFromDatabase.IsDBNull(3))
+                    objColumnDesc.DataLength = resultSetFromDatabase.GetInt32(3);
+                if (!resultSetFromDatabase.IsDBNull(4))
+                    objColumnDesc.NumberOfDecimals = resultSetFromDatabase.GetInt32(4);
+                if (!resultSetFromDatabase.IsDBNull(5))
+                    objColumnDesc.ValidValues = resultSetFromDatabase.GetString(5);
+                if (!resultSetFromDatabase.IsDBNull(6))
+                    objColumnDesc.ValidValuesDesc = resultSetFromDatabase.GetString(6);
                 objColumnDesc.Mandatory = resultSetFromDatabase.GetBoolean(7);
                 objColumnDesc.Visible = resultSetFromDatabase.GetBoolean(8);
 
