@@ -392,6 +392,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                 currentGpsPosition.WGS84_Latitude = averagePosWgs84_Lat / 3;
                 currentGpsPosition.WGS84_Longitude = averagePosWgs84_Long / 3;
 
+                if (_selectedRu == null)
+                    return;
+
                 // ruNorth is read from the TCordEast column and ruEast from TCordNorth. Direction
                 // then receives ruEast first and ruNorth second, so the argument order depends on
                 // this swap. Change both places together.
@@ -594,6 +597,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
         private void selectReferenceUnit()
         {
+            if (_selectedRu == null)
+                return;
+
             Cursor.Current = Cursors.WaitCursor;
 
 
