@@ -544,6 +544,10 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
         private void NewTreatmentUnit()
         {
+            if (_selectedTu == null)
+            {
+                return;
+            }
             //  Check if TreatmentUnit is already splitted
             DBSqlCeTreatmentUnit dBSqlCeTreatmentUnit = new DBSqlCeTreatmentUnit(_project);
             // A unit may only be split once; a second split is refused before any confirmation is
