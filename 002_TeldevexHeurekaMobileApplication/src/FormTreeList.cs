@@ -494,9 +494,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
                     int distC = dmeTree.DistC;
                     int angle = dmeTree.Angle;
                     double dist = dmeTree.Dist;
-                    double xpos = Math.Round(_dmeTree.XPos, 2);
-                    double ypos = Math.Round(_dmeTree.YPos, 2);
-                    double distance = Math.Round(_dmeTree.Dist, 2);
+                    double xpos = Math.Round(dmeTree.XPos, 2);
+                    double ypos = Math.Round(dmeTree.YPos, 2);
+                    double distance = Math.Round(dmeTree.Dist, 2);
 
                     string sDirectoryPath = System.IO.Path.GetDirectoryName(System.Reflection.
                         Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
