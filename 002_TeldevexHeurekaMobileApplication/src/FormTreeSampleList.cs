@@ -246,7 +246,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
             // Each caliper reading appends a new entry and selects it. Unlike the Add button, it
             // does not open the edit form.
-            createNewSampleTree(speciesCode,diameter, false, 1);
+            createNewSampleTree(speciesCode,diameter, isSampleTree, 1);
 
             Sound.Sound sound = new Sound.Sound("Windows\\alarm2.wav");
             sound.Play();
@@ -540,7 +540,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         private void createNewSampleTree(int treeCode, int diameter, bool isSampleTree, int typeCode)
         {
             BusinessLayer.HeuInventory.Tables.TreeSample treeSample = new BusinessLayer.HeuInventory.Tables.TreeSample(_project);
-            treeSample.CreateNewTreeSample(_ruTreeGUID, _listOfSampleTrees, treeCode, diameter, false, true, 1, _treeIdMax);
+            treeSample.CreateNewTreeSample(_ruTreeGUID, _listOfSampleTrees, treeCode, diameter, isSampleTree, true, typeCode, _treeIdMax);
             _listOfSampleTrees.Add(treeSample);
             _currentPos = _listOfSampleTrees.Count - 1;
             showPos(_currentPos);
