@@ -646,7 +646,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             { // Return to main menu
                 CloseForm();
             }
-            if (e.KeyCode == Keys.Return) 
+            if (e.KeyCode == Keys.Return && !inputPanelsDisabled) 
             {
                 showInputPanel();
             }
