@@ -159,10 +159,15 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
             // handled per event, and extra data waits for the next DataReceived.
             if (dbBuffert.ToString().Length >= 6 )
             {
-                // A non-digit, or a code outside 1–8, throws before the six characters are removed
+                // Removed before parsing and the callback, so a bad record or a failure there does
+                // not re-read the record.
+                string record = dbBuffert.ToString(0, 6);
+                dbBuffert.Remove(0, 6);
+
+                // A non-digit, or a code outside 1–8, throws after the six characters are removed
                 // from the buffer.
-                tradslag = Convert.ToInt32(dbBuffert.ToString().Substring(0, 1));
-                diameter = Convert.ToInt32(dbBuffert.ToString().Substring(1, 3));
+                tradslag = Convert.ToInt32(record.Substring(0, 1));
+                diameter = Convert.ToInt32(record.Substring(1, 3));
                 
                 switch (tradslag)
                 {
@@ -182,9 +187,6 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
                         throw new ArgumentOutOfRangeException("tradslag", "tree kind out of bounds:" + tradslag.ToString());
                         
                 }
-
-                // Removed before the callback, so a failure there does not re-read the record.
-                dbBuffert.Remove(0, 6);
 
                 try
                 {
