@@ -212,6 +212,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
                 int adj = i;
                 if (_customOrder != null)
                     adj = _customOrder[i];
+                if (adj < 0 || adj >= _validValues.Length)
+                    adj = i;
                 if (_validValues[adj] == currentValue)
                 {
                     _currentPos = i;
@@ -259,18 +261,16 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.CustomControls
             labelValue.Text = _validValues[pos];
             if (_validValuesDesc != null)
             {
-                if (pos <= _validValuesDesc.Length)
+                if (pos < _validValuesDesc.Length)
                     labelDesc.Text = _validValuesDesc[pos];
                 else
                     labelDesc.Text = "";
             }
             else
                 labelDesc.Text = "";
-            // Unlike labelDesc above, this line and the event line index _validValuesDesc with no
-            // null check, so they assume the column has a description for every value.
-            _cLabel.Text =_validValuesDesc[pos];
+            _cLabel.Text = labelDesc.Text;
 
-            SelectionChangedEvent(_validValues[pos], _validValuesDesc[pos]);
+            SelectionChangedEvent(_validValues[pos], labelDesc.Text);
         }
         /// <summary>
         /// Steps back one value and wraps from the first to the last.
