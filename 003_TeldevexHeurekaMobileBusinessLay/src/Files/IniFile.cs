@@ -68,8 +68,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
                 {
                     string line = streamReader.ReadLine();
                     string[] rgsValues = line.Split('=');
-                    // Skips comment lines and lines with an empty key.
-                    if (!rgsValues[0].StartsWith("**") && rgsValues[0].Trim().Length > 0)
+                    // Skips comment lines, lines with an empty key and lines with no '='.
+                    if (!rgsValues[0].StartsWith("**") && rgsValues[0].Trim().Length > 0 && rgsValues.Length > 1)
                     {
                         string[] tmp = rgsValues[0].Split('.');
                         ColumnValue item = null;
@@ -174,15 +174,15 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
             foreach (ColumnValue item in items)
             {
                 bool foundKey = false;
-                string row = "";
+                string row = (items.IndexOf(item) == (items.Count - 1) || hasKeyRow(rowOfKeys, rowNo, item.Name)) ? "" : null;
                 // rowNo only moves forward, so each item's search starts where the previous item
                 // was found, and rows passed on the way are copied as they are. Items must
                 // therefore arrive in file order, as readFile returns them. For the last item the
                 // loop keeps going to the end, which copies the rest of the file.
                 while (row != null && (!foundKey || items.IndexOf(item) == (items.Count - 1 ))) {
-                    // Stops one short of the array length, which skips the empty piece after the
+                    // Stops at the end of the array, and skips the empty piece after the
                     // final newline.
-                    if ((rowOfKeys.Length - 1) == rowNo)
+                    if (rowOfKeys.Length == rowNo || ((rowOfKeys.Length - 1) == rowNo && rowOfKeys[rowNo].Length == 0))
                     {
                         row = null;
                     }
@@ -205,6 +205,20 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
             }
             writer.Flush();
             writer.Close();
+        }
+
+        private static bool hasKeyRow(string[] rows, int start, string name)
+        {
+            for (int i = start; i < rows.Length; i++)
+            {
+                string[] keyValue = rows[i].Trim().Split('=');
+                if (keyValue.Length == 2 && keyValue[0].Trim().Length > 0 && keyValue[0].IndexOf('.') == -1
+                    && !keyValue[0].StartsWith("**") && keyValue[0].Equals(name))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
