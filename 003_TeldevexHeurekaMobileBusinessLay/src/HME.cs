@@ -161,9 +161,12 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
             {
                 _dbBuffert = new StringBuilder();
             }
-            // Runs after every received chunk, including failed parses, and turns _CollectData
-            // back on.
-            this.StartSendingData();
+            // While _CollectData is set, runs after every received chunk, including failed
+            // parses, and requests the next reading.
+            if (_CollectData)
+            {
+                this.StartSendingData();
+            }
         }
         public void ResetBuffer()
         {
@@ -193,6 +196,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
         /// </summary>
         protected void OnConnectionLost()
         {
+            _IsOpen = false;
             try
             {
                 _serialPort.Close();
