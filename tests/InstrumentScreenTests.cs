@@ -133,12 +133,12 @@ namespace Teldevex.Heureka.Mobile.Tests
                 _dme.Play(DmeBlock);
                 WaitFor(delegate { return readings.Count == i; });
             }
-            // The distances are averaged; the position of the last block counts the tree's radius.
-            Assert.Equal("608 500 413 36 3.1 4.19 5.21", Values(trees[0], "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
+            // The distances are averaged; the iterated position counts the tree's radius.
+            Assert.Equal("608 500 413 37 3.02 4.06 5.06", Values(trees[0], "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
             CloseTreeList(form);
 
             Tree saved = new DBSqlCeRead(_project).GetAllTrees(ruTree)[0];
-            Assert.Equal("608 500 413 36 3.1 4.19 5.21", Values(saved, "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
+            Assert.Equal("608 500 413 37 3.02 4.06 5.06", Values(saved, "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
         }
 
         [Fact]

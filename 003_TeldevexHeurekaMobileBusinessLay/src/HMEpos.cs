@@ -42,8 +42,8 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
 
             Dist(XP, YP, D, ref X0Pos, ref Y0Pos, ref X0, ref Y0, ref IFEL, ref MFEL, ref CORR);
 
-            _PosEastDME = X0Pos;
-            _PosNorthDME = Y0Pos;
+            _PosEastDME = IFEL == 0 ? X0 : X0Pos;
+            _PosNorthDME = IFEL == 0 ? Y0 : Y0Pos;
         }
         /// <summary>
         /// Also works out the bearing and the position at the stem centre of a tree of this
