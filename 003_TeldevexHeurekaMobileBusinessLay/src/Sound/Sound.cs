@@ -20,6 +20,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Sound
 
     private byte[] _soundBytes;
     private string _fileName;
+    private GCHandle _soundHandle;
 
     enum Flags
     {
@@ -68,7 +69,21 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Sound
           WCE_PlaySound(_fileName,IntPtr.Zero,(int)Flags.SND_FILENAME);
       }
       else
+      {
+        // Asynchronous playback reads the buffer after the call returns, so it stays pinned.
+        if (!_soundHandle.IsAllocated)
+          _soundHandle = GCHandle.Alloc(_soundBytes, GCHandleType.Pinned);
         WCE_PlaySoundBytes(_soundBytes,IntPtr.Zero,(int)(Flags.SND_ASYNC | Flags.SND_MEMORY)); // plays sample
+      }
+    }
+
+    ~Sound()
+    {
+      if (_soundHandle.IsAllocated)
+      {
+        WCE_PlaySound(null, IntPtr.Zero, 0);
+        _soundHandle.Free();
+      }
     }
   }
 }
