@@ -13,10 +13,9 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
 
         /// <summary>
         /// The longitude must be padded before parsing because the parser reads fixed character
-        /// positions. Only exceptions escaping this method give false. The parsers and inner steps
-        /// catch their own, so a malformed sentence usually yields grid values from a zero
-        /// coordinate rather than false. A null longitude throws in the padding step and does
-        /// return false.
+        /// positions. Only exceptions escaping this method give false. The inner steps catch
+        /// their own, but the parsers pass theirs on, so a malformed sentence gives false. A null
+        /// longitude throws in the padding step and does return false.
         /// </summary>
         public bool WGS84_TO_RT90(string sNEMA_Long, string sNEMA_Lat, double EllipsoidHeight, ref double X, ref double Y, ref double Height)
         {
@@ -295,12 +294,12 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
                 Seconds = Convert.ToDouble(sNEMA_Long.Substring(6, sNEMA_Long.Length - 6)) / 100;
                 _ConvertNemaLongToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / 3600);
             }
-            catch { }
+            catch { throw; }
             return _ConvertNemaLongToDecimal;
         }
         /// <summary>
         /// This parser uses the same layout as the longitude parser but with two degree characters,
-        /// so the fraction starts at index 6. Any failure returns 0.0.
+        /// so the fraction starts at index 6. Any failure is rethrown to the caller.
         /// </summary>
         private double _ConvertNemaLatToDecimal(string sNEMA_Lat)
         {
@@ -314,7 +313,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
                 Seconds = Convert.ToDouble(sNEMA_Lat.Substring(5, sNEMA_Lat.Length - 5)) / 100;
                 _ConvertNemaLatToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / (3600));
             }
-            catch { }
+            catch { throw; }
             return _ConvertNemaLatToDecimal;
         }
         /// <summary>
