@@ -384,6 +384,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         private void btnUp_MouseUp(object sender, 
                                    MouseEventArgs e)
         {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
             movePos(-1);
         }
 
@@ -391,6 +392,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         private void btnDown_MouseUp(object sender, 
                                      MouseEventArgs e)
         {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
             movePos(1);
         }
 

@@ -388,6 +388,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 		/// <param name="e"></param>
 		private void btnUp_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
 			movePos(-1);
 		}
 		/// <summary>
@@ -397,6 +398,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 		/// <param name="e"></param>
 		private void btnDown_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
 			movePos(1);
 		}
 		private void FormTreatmentUnit_KeyDown(object sender, KeyEventArgs e)

@@ -380,10 +380,12 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory {
         }
 
         private void btnUp_MouseUp(object sender, MouseEventArgs e) {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
             movePos(-1);
         }
 
         private void btnDown_MouseUp(object sender, MouseEventArgs e) {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
             movePos(+1);
         }
 
