@@ -297,11 +297,12 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
         }
 
         /// <summary>
-        /// Closes the port and detaches handlers so no further records arrive. IsOpen is left
-        /// unchanged, and every failure here, including playing the sound, is swallowed.
+        /// Closes the port and detaches handlers so no further records arrive. IsOpen turns
+        /// false, and every failure here, including playing the sound, is swallowed.
         /// </summary>
         protected void OnConnectionLost()
         {
+            _IsOpen = false;
             try
             {
                     _serialPort.Close();

@@ -167,6 +167,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
         /// </summary>
         protected void OnConnectionLost()
         {
+            _IsOpen = false;
             try
             {
                 _serialPort.Close();
