@@ -299,5 +299,16 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.False(new DBSqlCeTreatmentUnit(p).IsSlit(tus[0]));
             p.Dispose();
         }
+
+        [Fact]
+        public void Text_with_an_apostrophe_is_saved_and_read_back()
+        {
+            Project p = TestEnvironment.OpenInventory();
+            TreatmentUnit tu = new DBSqlCeRead(p).GetTreatmentUnit(Tu2);
+            Set(tu, p.TreatmentUnitDesc, "Description", "1202 Kalle's mon");
+            new DBSqlCeTreatmentUnit(p).UpdateDatabase(tu);
+            Assert.Equal("1202 Kalle's mon", new DBSqlCeRead(p).GetTreatmentUnit(Tu2).GetValueByName("Description"));
+            p.Dispose();
+        }
     }
 }

@@ -128,17 +128,18 @@ namespace Teldevex.Heureka.Mobile.Tests
             FormTreeList form = TreeListWith("1300\r\n", ruTree, out trees);
             Dialogs.Call(form, "btnStartLogDME_MouseUp", form, Dialogs.Click());
             List<DMETree> readings = (List<DMETree>)Dialogs.Field(form, "_listOfDmeTree");
+            // The third block lies 6 cm farther from each point than the first two.
             for (int i = 1; i <= 3; i++)
             {
-                _dme.Play(DmeBlock);
+                _dme.Play(i < 3 ? DmeBlock : "1 0614        \r\n2 0506        \r\n3 0419        \r\n");
                 WaitFor(delegate { return readings.Count == i; });
             }
-            // The distances are averaged; the iterated position counts the tree's radius.
-            Assert.Equal("608 500 413 37 3.02 4.06 5.06", Values(trees[0], "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
+            // The distances are averaged and the position is worked out from the averages.
+            Assert.Equal("610 502 415 37 3.03 4.08 5.08", Values(trees[0], "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
             CloseTreeList(form);
 
             Tree saved = new DBSqlCeRead(_project).GetAllTrees(ruTree)[0];
-            Assert.Equal("608 500 413 37 3.02 4.06 5.06", Values(saved, "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
+            Assert.Equal("610 502 415 37 3.03 4.08 5.08", Values(saved, "DistA", "DistB", "DistC", "Angle", "XCoordinate", "YCoordinate", "Distance"));
         }
 
         [Fact]

@@ -68,6 +68,18 @@ namespace Teldevex.Heureka.Mobile.Tests
             Dialogs.Key(list, "FormReferenceUnitList_KeyDown", Keys.Left);
             Assert.False(list.Visible);
             list.Dispose();
+
+            // A new part has no plots: the fixes and Return find no plot and open nothing.
+            List<TreatmentUnit> units = new DBSqlCeRead(project).GetAllTreatmentUnits();
+            TreatmentUnit part = new TreatmentUnit(project);
+            part.CreateNewTreatmentUnitInherit(units[0], ref part, units);
+            new DBSqlCeTreatmentUnit(project).UpdateDatabase(part);
+            list = ShowPlots(project, new Guid(part.GetValueByName("TreatmentUnitGUID")));
+            for (int i = 0; i < 3; i++)
+                Dialogs.Call(list, "CollectGpsPos", new List<GPSPos>(new GPSPos[] { fix }));
+            Assert.Empty(Dialogs.Run(delegate { Dialogs.Key(list, "FormReferenceUnitList_KeyDown", Keys.Return); },
+                delegate(Form f) { return DialogResult.Cancel; }));
+            list.Dispose();
             project.Dispose();
         }
 
