@@ -12,7 +12,7 @@ using Xunit;
 namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
-    /// Jobs 7-11: the plot list, moving a plot, the plot map, the plot data and the caliper-plot
+    /// The plot list, moving a plot, the plot map, the plot data and the caliper-plot
     /// header, on the sample inventory's first unit "1201 Granliden" (plots 1-4).
     /// </summary>
     public class ScreensPlotTests
@@ -41,7 +41,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job7_the_plot_list_shows_distance_and_bearing_and_opens_the_selected_plot()
+        public void The_plot_list_shows_distance_and_bearing_and_opens_the_selected_plot()
         {
             Project project = TestEnvironment.OpenInventory();
             FormReferenceUnitList list = ShowPlots(project, Granliden);
@@ -84,7 +84,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job8_a_plot_moves_to_another_part_of_its_unit()
+        public void A_plot_moves_to_another_part_of_its_unit()
         {
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnitList units = new FormTreatmentUnitList(project);
@@ -132,7 +132,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job9_the_plot_map_shows_only_with_a_DME_port_and_names_the_tapped_tree()
+        public void The_plot_map_shows_only_with_a_DME_port_and_names_the_tapped_tree()
         {
             Project project = TestEnvironment.OpenInventory();
             FormReferenceUnitList list = ShowPlots(project, Granliden);
@@ -168,7 +168,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job10_plot_data_is_saved_on_Right_and_Left_and_shown_again()
+        public void Plot_data_is_saved_on_Right_and_Left_and_shown_again()
         {
             Project project = TestEnvironment.OpenInventory();
             FormReferenceUnit form = new FormReferenceUnit(project, Plot(project, 0), Unit(project, Granliden));
@@ -202,7 +202,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job11_the_caliper_plot_header_opens_from_the_plot_menu_is_saved_and_shown_again()
+        public void The_caliper_plot_header_opens_from_the_plot_menu_is_saved_and_shown_again()
         {
             Project project = TestEnvironment.OpenInventory();
             ReferenceUnit plot = Plot(project, 0);

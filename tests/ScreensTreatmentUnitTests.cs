@@ -10,7 +10,7 @@ using Xunit;
 namespace Teldevex.Heureka.Mobile.Tests
 {
     /// <summary>
-    /// Jobs 3-6: the treatment-unit list and the treatment-unit data, on the sample inventory.
+    /// The treatment-unit list and the treatment-unit data, on the sample inventory.
     /// </summary>
     public class ScreensTreatmentUnitTests
     {
@@ -31,7 +31,7 @@ namespace Teldevex.Heureka.Mobile.Tests
 
 
         [Fact]
-        public void Job3_the_list_shows_the_units_and_Return_opens_the_selected_one()
+        public void The_list_shows_the_units_and_Return_opens_the_selected_one()
         {
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnitList list = new FormTreatmentUnitList(project);
@@ -55,7 +55,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job4_btnAdd_splits_the_selected_unit_once_after_a_Yes()
+        public void The_add_button_splits_the_selected_unit_once_after_a_Yes()
         {
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnitList list = new FormTreatmentUnitList(project);
@@ -92,7 +92,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job5_edited_values_are_saved_pushed_into_the_project_and_shown_again()
+        public void Edited_values_are_saved_pushed_into_the_project_and_shown_again()
         {
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnit form = ShowUnit(project, 0);
@@ -138,7 +138,7 @@ namespace Teldevex.Heureka.Mobile.Tests
         }
 
         [Fact]
-        public void Job6_the_control_lists_name_what_is_wrong_and_errors_keep_the_unit_open()
+        public void The_control_lists_name_what_is_wrong_and_errors_keep_the_unit_open()
         {
             Project project = TestEnvironment.OpenInventory();
             FormTreatmentUnit form = ShowUnit(project, 0);
