@@ -287,33 +287,25 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory
             double _ConvertNemaLongToDecimal = 0.0;
             double Degrees, Minutes, Seconds;
 
-            try
-            {
-                Degrees = Convert.ToDouble(sNEMA_Long.Substring(0, 3));
-                Minutes = Convert.ToDouble(sNEMA_Long.Substring(3, 2));
-                Seconds = Convert.ToDouble(sNEMA_Long.Substring(6, sNEMA_Long.Length - 6)) / 100;
-                _ConvertNemaLongToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / 3600);
-            }
-            catch { throw; }
+            Degrees = Convert.ToDouble(sNEMA_Long.Substring(0, 3));
+            Minutes = Convert.ToDouble(sNEMA_Long.Substring(3, 2));
+            Seconds = Convert.ToDouble(sNEMA_Long.Substring(6, sNEMA_Long.Length - 6)) / 100;
+            _ConvertNemaLongToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / 3600);
             return _ConvertNemaLongToDecimal;
         }
         /// <summary>
         /// This parser uses the same layout as the longitude parser but with two degree characters,
-        /// so the fraction starts at index 6. Any failure is rethrown to the caller.
+        /// so the fraction starts at index 6. Any failure goes on to the caller.
         /// </summary>
         private double _ConvertNemaLatToDecimal(string sNEMA_Lat)
         {
             double _ConvertNemaLatToDecimal = 0.0;
             double Degrees, Minutes, Seconds;
 
-            try
-            {
-                Degrees = Convert.ToDouble(sNEMA_Lat.Substring(0, 2));
-                Minutes = Convert.ToDouble(sNEMA_Lat.Substring(2, 2));
-                Seconds = Convert.ToDouble(sNEMA_Lat.Substring(5, sNEMA_Lat.Length - 5)) / 100;
-                _ConvertNemaLatToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / (3600));
-            }
-            catch { throw; }
+            Degrees = Convert.ToDouble(sNEMA_Lat.Substring(0, 2));
+            Minutes = Convert.ToDouble(sNEMA_Lat.Substring(2, 2));
+            Seconds = Convert.ToDouble(sNEMA_Lat.Substring(5, sNEMA_Lat.Length - 5)) / 100;
+            _ConvertNemaLatToDecimal = Degrees + (Minutes) / 60 + ((Seconds * 60) / 100 / (3600));
             return _ConvertNemaLatToDecimal;
         }
         /// <summary>

@@ -193,8 +193,7 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
                         // A row is rewritten only if it has exactly one '=', a non-empty key with
                         // no dot, no ** prefix, and a key equal, with the same case, to the item
                         // name. A value containing '=' makes the line fail to match.
-                        if ( keyValue.Length == 2 && keyValue[0].Trim().Length > 0 && keyValue[0].IndexOf('.') == -1
-                            && !keyValue[0].StartsWith("**") && keyValue[0].Equals(item.Name) )
+                        if (isKeyRow(keyValue, item.Name))
                         {
                             foundKey = true;
                             row = keyValue[0] + "=" + item.Value;
@@ -207,13 +206,17 @@ namespace Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Files
             writer.Close();
         }
 
+        private static bool isKeyRow(string[] keyValue, string name)
+        {
+            return keyValue.Length == 2 && keyValue[0].Trim().Length > 0 && keyValue[0].IndexOf('.') == -1
+                && !keyValue[0].StartsWith("**") && keyValue[0].Equals(name);
+        }
+
         private static bool hasKeyRow(string[] rows, int start, string name)
         {
             for (int i = start; i < rows.Length; i++)
             {
-                string[] keyValue = rows[i].Trim().Split('=');
-                if (keyValue.Length == 2 && keyValue[0].Trim().Length > 0 && keyValue[0].IndexOf('.') == -1
-                    && !keyValue[0].StartsWith("**") && keyValue[0].Equals(name))
+                if (isKeyRow(rows[i].Trim().Split('='), name))
                 {
                     return true;
                 }
