@@ -248,5 +248,39 @@ namespace Teldevex.Heureka.Mobile.Tests
             menu.Dispose();
             project.Dispose();
         }
+
+        /// <summary>
+        /// The site-position and treatment-history editors: a tapped row is the one edited, and the
+        /// OK, up and close buttons answer as Enter, Up and Left do.
+        /// </summary>
+        [Fact]
+        public void The_site_position_and_treatment_history_editors_edit_the_tapped_row_and_answer_their_buttons()
+        {
+            Project project = TestEnvironment.OpenInventory();
+            Guid plot = new Guid(Plot(project, 0).GetValueByName("ReferenceUnitGUID"));
+            SitePosition position = new SitePosition(project);
+            position.CreateNewSitePosition(plot, new List<SitePosition>());
+            TreatmentHistory history = new TreatmentHistory(project);
+            history.CreateNewTreatmentHistory(plot, new List<TreatmentHistory>());
+            Form[] forms = { new FormSitePosition(project, position), new FormTreatmentHistory(project, history) };
+            string[][] rows = { new string[] { "Pos type", "Pos no" }, new string[] { "Treatmt", "No" } };
+            for (int i = 0; i < forms.Length; i++)
+            {
+                Form form = forms[i];
+                form.Show();
+                Dialogs.Call(((ClickableLabel[])Dialogs.Field(form, "_arrayValues"))[4], "OnClick", EventArgs.Empty);
+                Dialogs.Key(form, form.GetType().Name + "_KeyDown", Keys.D4);
+                Assert.Equal(new string[] { rows[i][0], "4" }, new string[] { Dialogs.Row(form, "_arrayDesc", 3), Dialogs.Row(form, "_arrayValues", 3) });
+                Dialogs.Call(Dialogs.Field(form, "btnOk"), "OnMouseUp", Dialogs.Click());
+                Assert.False(((Control)Dialogs.Field(form, "_InputPanelNumeric")).Visible);
+                Dialogs.Call(Dialogs.Field(form, "btnUp"), "OnMouseUp", Dialogs.Click());
+                Assert.Equal(rows[i][1], Dialogs.Row(form, "_arrayDesc", 3));
+                Dialogs.Call(Dialogs.Field(form, "btnClose"), "OnMouseUp", Dialogs.Click());
+                Assert.True(form.IsDisposed);
+            }
+            Assert.Equal("4", position.GetValueByName("PositionTypeCode"));
+            Assert.Equal("4", history.GetValueByName("TreatmentTypeCode"));
+            project.Dispose();
+        }
     }
 }

@@ -152,6 +152,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         void ClickLableValue_Click(object sender, EventArgs e)
         {
+            if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
+                return;
+            UserClickLabel(sender, e);
             showPanel(true);
 
         }
@@ -167,11 +170,11 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             ClickableLabel cl = (ClickableLabel)sender;
             Dictionary<string, ColumnDesc> desc = _project.SitePositionDesc;
             // The label's Position is set by showPos to a record column index, so it names the
-            // column that was clicked.
+            // column that was clicked; its place in _validPos is the new current position.
             ColumnDesc columnDesc = desc[_selectedSitePosition.GetName(cl.Position)];
-            if (_currentPos != cl.Position)
+            if (_currentPos != _validPos.IndexOf(cl.Position))
             {
-                _currentPos += cl.Position - _currentPos;
+                _currentPos += _validPos.IndexOf(cl.Position) - _currentPos;
                 showPos(_currentPos);
             }
 
@@ -478,6 +481,31 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
         }
 
+        private void btnUp_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
+                return;
+            movePos(-1);
+        }
+
+        private void btnDown_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
+                return;
+            movePos(1);
+        }
+
+        private void btnOk_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
+                return;
+            showPanel(true);
+        }
+
+        private void btnClose_MouseUp(object sender, MouseEventArgs e)
+        {
+            Close();
+        }
 
         /// <summary>
         /// Handles the Load event of the FormSitePosition control.
@@ -590,6 +618,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(41, 36);
             this.btnOk.TabIndex = 47;
+            this.btnOk.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btnOk_MouseUp);
             // 
             // btnDown
             // 
@@ -600,6 +629,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.btnDown.Name = "btnDown";
             this.btnDown.Size = new System.Drawing.Size(41, 106);
             this.btnDown.TabIndex = 46;
+            this.btnDown.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btnDown_MouseUp);
             // 
             // hwb1
             // 
@@ -614,6 +644,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.btnUp.Name = "btnUp";
             this.btnUp.Size = new System.Drawing.Size(41, 106);
             this.btnUp.TabIndex = 45;
+            this.btnUp.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btnUp_MouseUp);
             // 
             // btnClose
             // 
@@ -625,6 +656,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(41, 41);
             this.btnClose.TabIndex = 44;
+            this.btnClose.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btnClose_MouseUp);
             // 
             // FormSitePosition
             // 

@@ -135,6 +135,8 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
         private void ClickLableValue_Click(object sender, EventArgs e)
         {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
+            UserClickLabel(sender, e);
             showPanel(true);
         }
 
@@ -147,9 +149,9 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             ClickableLabel LabelClicked = (ClickableLabel)sender;
             Dictionary<string, ColumnDesc> descColumn = _project.TreatmentHistoryDesc;
             ColumnDesc cd = descColumn[_selectedTreatmetHistory.GetName(LabelClicked.Position)];
-            if(_currentPos!=LabelClicked.Position)
+            if(_currentPos!=_validPos.IndexOf(LabelClicked.Position))
             {
-                int pos = LabelClicked.Position - _currentPos;
+                int pos = _validPos.IndexOf(LabelClicked.Position) - _currentPos;
                 _currentPos += pos;
                 showPos(_currentPos);
             }
@@ -474,6 +476,12 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             Close();
         }
 
+        private void btnOk_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (_InputPanelNumeric.Visible & !_InputPanelNumeric.ValidValue) return;
+            showPanel(true);
+        }
+
         /// <summary>
         /// Handlers are removed before each panel and label is disposed, so no disposed object
         /// keeps a reference back to this form. The panel check assumes both panels exist together,
@@ -567,6 +575,7 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(41, 36);
             this.btnOk.TabIndex = 47;
+            this.btnOk.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btnOk_MouseUp);
             // 
             // btnDown
             // 
