@@ -5,6 +5,7 @@ using Mono.Data.Sqlite;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory;
 using Teldevex.Heureka.Mobile.BusinessLayer.HeuInventory.Tables;
 using Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory;
+using Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory.Read;
 using Xunit;
 
 namespace Teldevex.Heureka.Mobile.Tests
@@ -61,6 +62,7 @@ namespace Teldevex.Heureka.Mobile.Tests
             Assert.Equal(SqlCeDataType.nvarcharCE, tree["DateInsert"].DataType);
             Assert.Equal(SqlCeDataType.realCE, p.ReferenceAlphaDeltaDesc["Alpha"].DataType);
             Assert.Empty(new DBSqlCeRead(p).GetColumnDescData("NoSuchTable"));
+            Assert.Equal(p.ReferenceUnitDesc.Count, new DBReadDesc(p).GetReferenceUnitDesc().Count);
             p.Dispose();
         }
 

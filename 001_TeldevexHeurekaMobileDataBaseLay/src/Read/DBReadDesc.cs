@@ -22,7 +22,7 @@ namespace Teldevex.Heureka.Mobile.DataBaseLayer.HeuInventory.Read
                 "DataType, DataLength, NumberOfDecimals, ValidValues, " +
                 "ValidValuesDesc, Mandatory, Visible " +
                 "FROM ColumnDescription " +
-                "WHERE TableName = 'RefrenceUnit'";
+                "WHERE TableName = 'ReferenceUnit'";
 
 
             SqlCeCommand sqlCommand = new SqlCeCommand(sqlCommandTxt, Connection());
