@@ -481,6 +481,11 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
 
         }
 
+        /// <summary>
+        /// Moves up one row, as the Up key.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void btnUp_MouseUp(object sender, MouseEventArgs e)
         {
             if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
@@ -488,6 +493,11 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             movePos(-1);
         }
 
+        /// <summary>
+        /// Moves down one row, as the Down key.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void btnDown_MouseUp(object sender, MouseEventArgs e)
         {
             if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
@@ -495,6 +505,11 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             movePos(1);
         }
 
+        /// <summary>
+        /// Opens or closes the panel of the current row, as the Enter key.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void btnOk_MouseUp(object sender, MouseEventArgs e)
         {
             if (_InputPanelNumeric.Visible && !_InputPanelNumeric.ValidValue)
@@ -502,6 +517,11 @@ namespace Teldevex.Heureka.Mobile.ApplicationLayer.HeuInventory
             showPanel(true);
         }
 
+        /// <summary>
+        /// Closes the form.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void btnClose_MouseUp(object sender, MouseEventArgs e)
         {
             Close();
